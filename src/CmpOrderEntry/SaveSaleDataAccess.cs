@@ -5,10 +5,7 @@ using System.Collections;
 using System.Net.Sockets;
 using CALBETEC.Mercury.Common;
 using CALBETEC.Mercury.Common.Data;
-using CALBETEC.Mercury.Components.Core;
 using CALBETEC.Mercury.Components.OrderEntry;
-using CALBETEC.Mercury.Components.Interfaces;
-using CALBETEC.Mercury.Components.XSL;
 
 
 namespace CALBETEC.Mercury.Components.OrderEntry

@@ -1,12 +1,7 @@
 using System;
 using System.Data;
 using CALBETEC.Mercury.Common.Data;
-using CALBETEC.Mercury.Common.Interfaces;
-using CALBETEC.Mercury.Common.Configuration;
 using CALBETEC.Mercury.Common;
-using CALBETEC.Mercury.MercuryMessage;
-using CALBETEC.Mercury.Common.Components;
-using CALBETEC.Mercury.DataAccessObjects;
 using CALBETEC.Mercury.Components;
 
 namespace CALBETEC.Mercury.Components.OrderEntry
