@@ -2,6 +2,7 @@
 # Starts the project's own MariaDB server (data under $MERCURY_DB_DIR, TCP on 127.0.0.1:$MERCURY_DB_PORT)
 # if it is not running, and loads a fresh CALBETEC database from db/*.sql.
 set -euo pipefail
+export PATH="$PATH:/usr/sbin"
 here=$(cd "$(dirname "$0")" && pwd)
 dir=${MERCURY_DB_DIR:-/tmp/mercury-db}
 port=${MERCURY_DB_PORT:-3307}
@@ -15,6 +16,7 @@ if ! mariadb-admin --socket="$sock" -uroot ping >/dev/null 2>&1; then
   for _ in $(seq 60); do mariadb-admin --socket="$sock" -uroot ping >/dev/null 2>&1 && break; sleep 0.5; done
 fi
 mariadb --socket="$sock" -uroot -e "DROP DATABASE IF EXISTS CALBETEC; CREATE DATABASE CALBETEC;
+  DROP USER IF EXISTS ''@'localhost', ''@'$(hostname)';
   CREATE USER IF NOT EXISTS 'mercury'@'%' IDENTIFIED BY 'mercury'; GRANT ALL ON *.* TO 'mercury'@'%';"
 for f in "$here"/*.sql; do
   [ -e "$f" ] || continue

@@ -1,0 +1,19 @@
+-- Sample store data for the example and the tests: a store, its employees, a house-account customer with an
+-- address and phone, a florist the store routes wire orders for, a product and its wire code, a POS client's
+-- printer routing. Row ids start at 9001 where the procedures hand out ids of the same table from COUNTER.
+INSERT INTO STORE (ID, NAME, MEMBER_CODE) VALUES (1, 'Mercury Florist', '12345600');
+INSERT INTO EMP (ID, NAME, LOG_NAME, PASSWORD, STORE_ID, ACTIVE_IND) VALUES
+  (1, 'Clerk One', 'clerk', 'secret', 1, 1), (2, 'Dana Designer', 'dana', 'design', 1, 1), (3, 'Dave Driver', 'dave', 'drive', 1, 1);
+INSERT INTO EMP_POS_AUTHORIZATION (EMP_ID, POS_TRANSACTION_TYP_ID) VALUES (1, 1), (1, 2), (1, 3), (2, 1);
+INSERT INTO CUSTOMER (ID, NAME, STORE_ID, HOUSE_ACCOUNT_IND, HOUSE_BALANCE_AMT) VALUES (1, 'Carl Customer', 1, 1, 0);
+INSERT INTO ADDRESS (ID, INDV_ORG_ID, INDV_ORG_TYP_CD, ADDRESS_TYP_ID, ADDRESS, CITY, STATE_PROV, POSTAL_CODE, COUNTRY, PRIMARY_IND, VERIFIED_IND)
+  VALUES (9001, 1, 'U', 1, '1 Billing Rd', 'Springfield', 'IL', '62701', 'US', 1, 1);
+INSERT INTO PHONE (ID, INDV_ORG_ID, INDV_ORG_TYP_CD, PHONE_TYP_ID, PHONE_NUMBER, PRIMARY_IND) VALUES (9001, 1, 'U', 1, '217-555-0100', 1);
+INSERT INTO STORE_ORDER_ROUTING (ID, STORE_ID, SENDING_FLORIST, SENDING_PREFIX, WIRE_SERVICE_ID) VALUES (1, 1, '123456', '00', 1);
+INSERT INTO PRODUCT (ID, DESCRIPTION) VALUES (1, 'Spring bouquet');
+INSERT INTO PRODUCT_CODE (PRODUCT_ID, WIRE_SERVICE_ID, PRODUCT_CODE) VALUES (1, 1, 'SB-1');
+INSERT INTO COUNTRY (ID, DESCRIPTION) VALUES (2, 'Canada');
+INSERT INTO STATE_PROV (ID, STATE_PROV_CD, DESCRIPTION, COUNTRY_ID) VALUES (60, 'ON', 'Ontario', 2);
+INSERT INTO MEMBER (MEMBER_CODE, NAME, WIRE_SERVICE_ID, COUNTRY_ID, STATE_PROV_ID) VALUES ('98765400', 'Maple Flowers', 1, 2, 60);
+INSERT INTO CLIENT_PRINTER_ROUTING (ID, NIC_ADDRESS, STORE_ID, DELIVERY_TYP_ID, PRINTER_ID, PRINTER_NAME, TRAY_ID)
+  VALUES (1, '00:11:22:33:44:55', 1, 2, 7, 'Delivery printer', 1);
