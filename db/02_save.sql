@@ -1000,8 +1000,8 @@ BEGIN
   DECLARE v_result INT DEFAULT -1;
   IF EXISTS (SELECT 1 FROM TICKET t WHERE t.ID = ticketid) THEN
     UPDATE TICKET t SET t.REFUND_SALE_ID = NewSaleID, t.REFUND_STATUS_ID = 1 WHERE t.ID = ticketid;
-    CALL AppendNote(OrigSaleID, 'X', text1);
-    CALL AppendNote(NewSaleID, 'X', text2);
+    CALL AppendNote(NewSaleID, 'X', text1);
+    CALL AppendNote(OrigSaleID, 'X', text2);
     SET v_result = 0;
   END IF;
   SELECT v_result AS RESULT;

@@ -42,6 +42,7 @@ namespace CALBETEC.Mercury.Example
             WireTicketDataSet wires = new WireTicketDataSet();
             WireTicketDataSet.WireOrderInfoRow wire = wires.WireOrderInfo.NewWireOrderInfoRow();
             wire.TICKET_ID = wireTicketID;
+            wire.DELIV_DATE = deliveryDate;
             wire.WIRE_SERVICE_ID = 1;
             wire.SENDING_FLORIST = "12345600";
             wire.FILLING_FLORIST = "98765400";

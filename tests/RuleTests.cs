@@ -64,7 +64,8 @@ namespace CALBETEC.Mercury.Tests
         {
             Order order = new Order();
             order.AddTicket(2, 40m, 0m);
-            order.Pay(1, 25m);
+            order.Pay(1, 40m);
+            order.Recipients.Clear();
 
             SaveSaleResp resp = order.Save();
 
@@ -78,14 +79,18 @@ namespace CALBETEC.Mercury.Tests
         {
             Order order = new Order(completing: false);
             order.AddTicket(1, 10m, 0m);
-            order.Pay(1, 10m);
+            order.PayByCard(10m, "AP");
             order.Save();
 
             int open = _get.GetSaleChangeStatus(order.SaleID, 0, 0, 0);
             Assert.True(Validation.GetSaleCancelStatus(open));
             Assert.True(Validation.GetAnyPaymentsChangeStatus(open));
-            Assert.True(Validation.GetPaymentChangeStatus(open, 1));
-            Assert.False(Validation.GetPaymentChangeStatus(open, 2));
+            Assert.True(Validation.GetPaymentChangeStatus(open, 2));
+
+            Store.Sql("UPDATE CREDIT_CARD_INFO SET SETTLEMENT_ID = 1 WHERE SALE_ID = " + order.SaleID);
+            int settled = _get.GetSaleChangeStatus(order.SaleID, 0, 0, 0);
+            Assert.True(Validation.GetSaleCancelStatus(settled));
+            Assert.False(Validation.GetPaymentChangeStatus(settled, 2));
 
             _save.ChangeSaleStatus(order.SaleID, 4);
             int canceled = _get.GetSaleChangeStatus(order.SaleID, 0, 0, 0);

@@ -198,8 +198,9 @@ namespace CALBETEC.Mercury.Tests
             Order order = new Order(completing: false);
             order.AddTicket(1, 30m, 0m);
             order.Pay(5, 10m);
-            order.PayByCard(20m, "DECLINED");
+            order.PayByCard(20m, "");
             order.Save();
+            Store.Sql("UPDATE CREDIT_CARD_INFO SET STATE = 2, ACTION_CD = 'DECLINED' WHERE SALE_ID = " + order.SaleID);
 
             Assert.True(_save.SaveDebitCard(order.SaleID, "DB1234"));
             Assert.Equal("DB1234", _get.GetPayments(order.SaleID).Payment.Cast<PaymentDataSet.PaymentRow>().Single(p => p.PAYMENT_TYP_ID == 5).APPROVAL_CODE);

@@ -134,6 +134,7 @@ namespace CALBETEC.Mercury.Tests
         {
             WireTicketDataSet.WireOrderInfoRow wire = Wires.WireOrderInfo.NewWireOrderInfoRow();
             wire.TICKET_ID = ticketID;
+            wire.DELIV_DATE = DateTime.Today.AddDays(1);
             wire.WIRE_SERVICE_ID = 1;
             wire.SENDING_FLORIST = "12345600";
             wire.FILLING_FLORIST = "98765400";
@@ -152,9 +153,9 @@ namespace CALBETEC.Mercury.Tests
         public PaymentDataSet.PaymentRow Pay(int paymentTypID, decimal amount)
         {
             PaymentDataSet.PaymentRow payment = Payments.Payment.NewPaymentRow();
-            payment.ID = 0;
-            payment.SALE_ID = SaleID;
             payment.ITEM_NUM = Payments.Payment.Count + 1;
+            payment.ID = -payment.ITEM_NUM;
+            payment.SALE_ID = SaleID;
             payment.PAYMENT_TYP_ID = paymentTypID;
             payment.AMT = amount;
             payment.EMP_ID = Store.ClerkID;
