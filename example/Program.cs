@@ -25,11 +25,11 @@ namespace CALBETEC.Mercury.Example
             DateTime deliveryDate = DateTime.Today.AddDays(1);
 
             SaleDataSet sale = new SaleDataSet();
-            sale.Sale.AddSaleRow(NewSale(sale, saleID, 85.00m, 5.00m));
+            sale.Sale.AddSaleRow(NewSale(sale, saleID, 80.00m, 5.00m));
 
             TicketDataSet tickets = new TicketDataSet();
-            tickets.Ticket.AddTicketRow(NewTicket(tickets, localTicketID, saleID, 1, 2, deliveryDate, 40.00m, 2.00m));
-            tickets.Ticket.AddTicketRow(NewTicket(tickets, wireTicketID, saleID, 2, 4, deliveryDate, 45.00m, 3.00m));
+            tickets.Ticket.AddTicketRow(NewTicket(tickets, localTicketID, saleID, 1, 2, deliveryDate, 38.00m, 2.00m));
+            tickets.Ticket.AddTicketRow(NewTicket(tickets, wireTicketID, saleID, 2, 4, deliveryDate, 42.00m, 3.00m));
 
             ItemDataSet items = new ItemDataSet();
             items.Item.AddItemRow(NewItem(items, localTicketID, 1, "Dozen red roses", 38.00m, 2.00m));
@@ -59,12 +59,14 @@ namespace CALBETEC.Mercury.Example
 
             PaymentDataSet payments = new PaymentDataSet();
             PaymentDataSet.PaymentRow cash = payments.Payment.NewPaymentRow();
+            cash.ID = -1;
             cash.SALE_ID = saleID;
             cash.ITEM_NUM = 1;
             cash.PAYMENT_TYP_ID = 1;
-            cash.AMT = 30.00m;
+            cash.AMT = 25.00m;
             payments.Payment.AddPaymentRow(cash);
             PaymentDataSet.PaymentRow card = payments.Payment.NewPaymentRow();
+            card.ID = -2;
             card.SALE_ID = saleID;
             card.ITEM_NUM = 2;
             card.PAYMENT_TYP_ID = 2;
@@ -147,6 +149,7 @@ namespace CALBETEC.Mercury.Example
         private static ItemDataSet.ItemRow NewItem(ItemDataSet items, int ticketID, int number, string description, decimal amount, decimal tax)
         {
             ItemDataSet.ItemRow row = items.Item.NewItemRow();
+            row.ID = 0;
             row.TICKET_ID = ticketID;
             row.ITEM_NUMBER = number;
             row.QUANTITY = 1;
@@ -161,6 +164,7 @@ namespace CALBETEC.Mercury.Example
         private static RecipientDataSet.RecipientRow NewRecipient(RecipientDataSet recipients, int ticketID, string name, string address, string city, string state, string postalCode, string phone)
         {
             RecipientDataSet.RecipientRow row = recipients.Recipient.NewRecipientRow();
+            row.ID = 0;
             row.TICKET_ID = ticketID;
             row.NAME = name;
             row.ADDRESS = address;
