@@ -5,17 +5,6 @@
 
 DELIMITER //
 
--- Hands out the next id of a table from COUNTER (never below floorID, e.g. MAX(ID)+1 of the table); OUT only, no
--- result set, so the calling procedure's answer stays its first result set.
-DROP PROCEDURE IF EXISTS ReadNextTableID //
-CREATE PROCEDURE ReadNextTableID(IN tbl VARCHAR(64), IN floorID INT, OUT newID INT)
-BEGIN
-  INSERT IGNORE INTO COUNTER (TABLE_NAME, NEXT_ID) VALUES (tbl, 1);
-  SELECT GREATEST(COALESCE(c.NEXT_ID, 1), COALESCE(floorID, 1)) INTO newID
-    FROM COUNTER c WHERE c.TABLE_NAME = tbl FOR UPDATE;
-  UPDATE COUNTER c SET c.NEXT_ID = newID + 1 WHERE c.TABLE_NAME = tbl;
-END //
-
 -- ---- sale, tickets, items
 
 -- SaleDataSet.Sale; ORDERED_BY / INVOICE_ADDR from the sale's comments 'ORDBY' / 'INVO', NOTE from its note.
@@ -382,7 +371,7 @@ BEGIN
   DECLARE v_id INT DEFAULT NULL;
   SET v_id = (SELECT pt.ID FROM POS_TERMINAL pt WHERE pt.ID = terminalID);
   IF v_id IS NULL THEN
-    CALL ReadNextTableID('POS_TERMINAL', (SELECT COALESCE(MAX(pt.ID), 0) + 1 FROM POS_TERMINAL pt), v_id);
+    CALL NextID('POS_TERMINAL', v_id);
     INSERT INTO POS_TERMINAL (ID, HOST_NAME, NIC_ADDRESS, STORE_ID, ACTIVE_IND) VALUES (v_id, sHostName, sNicAddress, NULL, 1);
   ELSE
     UPDATE POS_TERMINAL pt SET pt.HOST_NAME = sHostName, pt.NIC_ADDRESS = sNicAddress WHERE pt.ID = v_id;
@@ -435,13 +424,13 @@ BEGIN
   IF posSessionID IS NOT NULL AND posSessionID > 0 THEN
     SET v_session = posSessionID;
   ELSE
-    CALL ReadNextTableID('POS_SESSION', (SELECT COALESCE(MAX(ps.ID), 0) + 1 FROM POS_SESSION ps), v_session);
+    CALL NextID('POS_SESSION', v_session);
     INSERT INTO POS_SESSION (ID, POS_TERMINAL_ID, STORE_ID, EMP_ID, OPEN_DATE, CLOSE_DATE, OPENING_BALANCE_AMT,
                              DRAWER_CASH_AMT, DRAWER_CHECK_AMT)
     VALUES (v_session, terminalID, storeID, v_emp, v_now, NULL, COALESCE(cashAmt, 0), NULL, NULL);
   END IF;
 
-  CALL ReadNextTableID('POS_TRANSACTION', (SELECT COALESCE(MAX(px.ID), 0) + 1 FROM POS_TRANSACTION px), v_id);
+  CALL NextID('POS_TRANSACTION', v_id);
   INSERT INTO POS_TRANSACTION (ID, POS_TERMINAL_ID, POS_SESSION_ID, POS_TRANSACTION_TYP_ID, POS_PAID_OUT_TYP_ID, EMP_ID,
          SALE_ID, STORE_ID, TRANSACTION_DATE, CASH_AMT, CHECK_AMT, CREDIT_PENDING_AMT, CREDIT_UNAPPROVED_AMT,
          CREDIT_APPROVED_AMT, DEBIT_AMT, HOUSE_AMT, GIFT_CERTIFICATE_AMT, GIFT_CARD_AMT, TAX_1_AMT, TAX_2_AMT, Z_OUT_DATE)

@@ -27,17 +27,7 @@ namespace CALBETEC.Mercury.Tests
             order.SaleRow.ORDERED_BY = "Carl Customer";
             order.Answers.GetAnswers.AddGetAnswersRow(order.SaleID, "X", 1, "Newspaper");
             order.CardRecipients.GetComments.AddGetCommentsRow(local, "T", "CARD", DateTime.Now, "To Ann");
-            PhonedInOrderDataSet.PhonedInOrderRow phoned = order.PhonedIn.PhonedInOrder.NewPhonedInOrderRow();
-            phoned.ID = -1;
-            phoned.TICKET_ID = local;
-            phoned.REQ_DELIVERY_DATE = DateTime.Today.AddDays(1);
-            phoned.RECIPIENT_NAME = "Rita Recipient";
-            phoned.OCCASION_ID = 1;
-            phoned.ORDER_PRICE_AMT = 40m;
-            phoned.SENDING_INDV_ORG_ID = "55555500";
-            phoned.EMP_ID = Store.ClerkID;
-            phoned.STORE_ID = Store.StoreID;
-            order.PhonedIn.PhonedInOrder.AddPhonedInOrderRow(phoned);
+            order.PhoneIn(local);
 
             SaveSaleResp resp = order.Save();
 
@@ -239,18 +229,7 @@ namespace CALBETEC.Mercury.Tests
             order.WireOut(wired);
             order.Save();
 
-            PhonedInOrderDataSet phoned = new PhonedInOrderDataSet();
-            PhonedInOrderDataSet.PhonedInOrderRow row = phoned.PhonedInOrder.NewPhonedInOrderRow();
-            row.ID = -1;
-            row.TICKET_ID = wired;
-            row.REQ_DELIVERY_DATE = DateTime.Today.AddDays(2);
-            row.RECIPIENT_NAME = "Rita Recipient";
-            row.OCCASION_ID = 2;
-            row.ORDER_PRICE_AMT = 45m;
-            row.SENDING_INDV_ORG_ID = "55555500";
-            row.EMP_ID = Store.ClerkID;
-            row.STORE_ID = Store.StoreID;
-            phoned.PhonedInOrder.AddPhonedInOrderRow(row);
+            PhonedInOrderDataSet.PhonedInOrderRow row = order.PhoneIn(wired);
             MercuryDataTransaction transaction = new MercuryDataTransaction(Database.Mercury);
             Assert.True(_save.SavePhonedInOrder(row, order.Recipients, transaction));
             transaction.Commit();

@@ -150,6 +150,25 @@ namespace CALBETEC.Mercury.Tests
             return wire;
         }
 
+        /// <summary>
+        /// Records that the ticket's order was phoned in by another florist.
+        /// </summary>
+        public PhonedInOrderDataSet.PhonedInOrderRow PhoneIn(int ticketID)
+        {
+            PhonedInOrderDataSet.PhonedInOrderRow phoned = PhonedIn.PhonedInOrder.NewPhonedInOrderRow();
+            phoned.ID = -1;
+            phoned.TICKET_ID = ticketID;
+            phoned.REQ_DELIVERY_DATE = DateTime.Today.AddDays(1);
+            phoned.RECIPIENT_NAME = "Rita Recipient";
+            phoned.OCCASION_ID = 1;
+            phoned.ORDER_PRICE_AMT = 40m;
+            phoned.SENDING_INDV_ORG_ID = "55555500";
+            phoned.EMP_ID = Store.ClerkID;
+            phoned.STORE_ID = Store.StoreID;
+            PhonedIn.PhonedInOrder.AddPhonedInOrderRow(phoned);
+            return phoned;
+        }
+
         public PaymentDataSet.PaymentRow Pay(int paymentTypID, decimal amount)
         {
             PaymentDataSet.PaymentRow payment = Payments.Payment.NewPaymentRow();
