@@ -122,7 +122,7 @@ namespace CALBETEC.Mercury.Tests
                 recipient.PHONE = "617-555-0199";
                 Recipients.Recipient.AddRecipientRow(recipient);
             }
-            SaleRow.SALE_AMT += amount + tax;
+            SaleRow.SALE_AMT += amount;
             SaleRow.TAX_AMT += tax;
             return ticketID;
         }
