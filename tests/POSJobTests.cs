@@ -42,6 +42,7 @@ namespace CALBETEC.Mercury.Tests
             POSTransactionDataSet.POSTransactionRow opened = SaveTransaction(terminalID, null, null, 100m);
             POSTransactionDataSet.POSTransactionRow sold = SaveTransaction(terminalID, opened.POS_SESSION_ID, order.SaleID, 15m);
             Assert.True(_save.SavePOSSessionDrawer(opened.POS_SESSION_ID, 115m, 0m));
+            Assert.Throws<MercuryException>(() => _save.SavePOSSessionDrawer(opened.POS_SESSION_ID, 1e16m, 0m));
 
             Assert.Equal(sold.ID, new GetSaleDataAccess().GetPOSTransactionForSale(order.SaleID).POSTransaction[0].ID);
             Assert.Equal(100m, _pos.GetPOSPriorOpeningBalanceAmt(terminalID));

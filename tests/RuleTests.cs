@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using CALBETEC.Mercury.Common;
 using CALBETEC.Mercury.Components.OrderEntry;
 using Xunit;
@@ -57,6 +58,45 @@ namespace CALBETEC.Mercury.Tests
             Assert.Throws<MercuryException>(() => order.Save());
             Assert.Equal(0, _get.GetSale(order.SaleID).Sale.Count);
             Assert.Equal(0, _get.GetTicket(order.Tickets.Ticket[0].ID).Ticket.Count);
+        }
+
+        [Fact]
+        public void SaveSale_RollsBackTheDeleteOfAnItemWhenALaterTicketFailsToSave()
+        {
+            Order order = new Order(completing: false);
+            int ticket = order.AddTicket(1, 10m, 0m);
+            order.Save();
+            order.Items.Item[0].DELETED_IND = 1;
+            order.AddTicket(1, 10m, 0m);
+            order.Tickets.Ticket[1].ID = 0;
+
+            Assert.Throws<MercuryException>(() => order.Save());
+            Assert.Equal(1, _get.GetItems(ticket).Item.Count);
+        }
+
+        [Fact]
+        public void SaveSale_ClosesAWebOrderWhenTheDeliveryServiceCannotBeNudged()
+        {
+            AppDomainSetup setup = AppDomain.CurrentDomain.SetupInformation;
+            string config = Path.GetTempFileName();
+            File.WriteAllText(config, File.ReadAllText(setup.ConfigurationFile).Replace("\"DPNudge\"", "\"NoDeliveryService\""));
+            setup.ConfigurationFile = config;
+            AppDomain.CreateDomain("Delivery service down", null, setup).DoCallBack(CloseDeliveredWebOrder);
+            File.Delete(config);
+        }
+
+        private static void CloseDeliveredWebOrder()
+        {
+            Order order = new Order(completing: false);
+            order.AddTicket(2, 10m, 0m);
+            order.Pay(1, 10m);
+            order.Save();
+            Store.Sql("UPDATE SALE SET WEB_ORDER_IND = 1 WHERE ID = " + order.SaleID);
+            order.Tickets.Ticket[0].DELIV_STATUS_ID = 2;
+            order.SaleRow.COMPLETING_ORDER_IND = 1;
+
+            order.Save();
+            Assert.Equal((short)SaleStatusId.COMPLETE, new GetSaleDataAccess().GetSale(order.SaleID).Sale[0].SALE_STATUS_ID);
         }
 
         [Fact]

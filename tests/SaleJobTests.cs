@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using CALBETEC.Mercury.Common;
 using CALBETEC.Mercury.Common.Data;
 using CALBETEC.Mercury.Components.OrderEntry;
 using Xunit;
@@ -20,8 +21,9 @@ namespace CALBETEC.Mercury.Tests
             Order order = new Order();
             int local = order.AddTicket(2, 40m, 2m);
             int wired = order.AddTicket(4, 45m, 3m);
+            int carried = order.AddTicket(1, 10m, 0m);
             order.WireOut(wired);
-            order.Pay(1, 20m);
+            order.Pay(1, 30m);
             order.Pay(3, 10m);
             order.PayByCard(60m, "AP");
             order.SaleRow.ORDERED_BY = "Carl Customer";
@@ -36,8 +38,9 @@ namespace CALBETEC.Mercury.Tests
             Assert.Equal((int)SaveSaleResp.SaleStatus.Occasion_Wire, resp.Response);
             Assert.Contains("ID=\"" + local + "\"", resp.ticketIDsForPrintingXML);
             Assert.Equal((short)SaleStatusId.COMPLETE, _get.GetSale(order.SaleID).Sale[0].SALE_STATUS_ID);
-            Assert.Equal(new[] { local, wired }, _get.GetTickets(order.SaleID).Ticket.Cast<TicketDataSet.TicketRow>().Select(t => t.ID).OrderBy(i => i));
-            Assert.Equal(2, _get.GetItemsPerSale(order.SaleID).Item.Count);
+            Assert.Equal(new[] { local, wired, carried }, _get.GetTickets(order.SaleID).Ticket.Cast<TicketDataSet.TicketRow>().Select(t => t.ID).OrderBy(i => i));
+            Assert.True(_get.GetTicket(carried).Ticket[0].IsRECIPIENT_IDNull());
+            Assert.Equal(3, _get.GetItemsPerSale(order.SaleID).Item.Count);
             Assert.Equal(new[] { 1, 2, 3 }, _get.GetPayments(order.SaleID).Payment.Cast<PaymentDataSet.PaymentRow>().Select(p => p.PAYMENT_TYP_ID).OrderBy(i => i));
             Assert.Equal(1, _get.GetCreditCardPayments(order.SaleID).GetCreditCardPayments.Count);
             Assert.Equal("Newspaper", _get.GetAnswers(order.SaleID, "X").GetAnswers[0].TEXT);
@@ -60,7 +63,9 @@ namespace CALBETEC.Mercury.Tests
             Assert.True(saved.isCreditCardProcessingRequired);
             Assert.Equal(0, saved.Response);
 
+            int open = Store.OpenConnections();
             SaveSaleResp completed = _save.CompleteSale(order.SaleID);
+            Assert.Equal(open, Store.OpenConnections());
 
             Assert.Equal((int)SaveSaleResp.SaleStatus.Occasion_Wire, completed.Response);
             Assert.Equal(Store.StoreID, completed.StoreID);
@@ -110,7 +115,10 @@ namespace CALBETEC.Mercury.Tests
             Order refund = new Order(SaleTypeId.OrderEntry, false);
             refund.Save();
 
+            int open = Store.OpenConnections();
             Assert.True(_save.RefundSale(original.SaleID, refund.SaleID, new[] { ticket }, new[] { 1 }));
+            Assert.Equal(open, Store.OpenConnections());
+            Assert.False(_save.RefundSale(original.SaleID, refund.SaleID, new[] { 999998, 999999 }, new[] { 2, 3 }));
             Assert.Contains("Refund #" + refund.SaleID + "/1", Store.Scalar<string>("SELECT TEXT FROM NOTE WHERE INDV_ORG_ID = " + original.SaleID));
             Assert.Contains("Sale #" + original.SaleID + "/1", Store.Scalar<string>("SELECT TEXT FROM NOTE WHERE INDV_ORG_ID = " + refund.SaleID));
         }
@@ -157,6 +165,11 @@ namespace CALBETEC.Mercury.Tests
 
             Assert.Equal(0m, before);
             Assert.Equal(25m, Store.Scalar<decimal>("SELECT SUM(AMT) FROM TICKET_PAYMENT_XREF WHERE SALE_ID = " + payment.SaleID + " AND TICKET_ID = " + ticket));
+
+            Order pending = new Order(completing: false);
+            pending.PayByCard(10m, "");
+            pending.Save();
+            Assert.False(_save.AllocatePayment(new[] { new AllocatedPayments { TicketID = ticket, Amt = 10m } }, Store.CustomerID, Store.StoreID, pending.SaleID, 10m));
         }
 
         [Fact]
@@ -215,6 +228,8 @@ namespace CALBETEC.Mercury.Tests
 
             Assert.True(_save.SaveStandingOrderTemplate(template));
             Assert.True(_save.SaveStandingOrderSchedule(schedule) > 0);
+            schedule.StandingOrderGetSchedulerData[0].SetEND_DATENull();
+            Assert.Throws<MercuryException>(() => _save.SaveStandingOrderSchedule(schedule));
 
             StandingOrderDataSet.StandingOrderTemplateRow read = _get.GetStandingOrderTemplate(standingOrderID).StandingOrderTemplate[0];
             Assert.Equal("Rita Recipient", read.RECIPIENT_NAME);

@@ -1,5 +1,8 @@
 using System;
 using System.Data;
+using System.Data.SqlClient;
+using System.IO;
+using System.Linq;
 using System.Runtime.Remoting;
 using CALBETEC.Mercury.Common.Data;
 using CALBETEC.Mercury.Components.OrderEntry;
@@ -37,6 +40,16 @@ namespace CALBETEC.Mercury.Tests
         public static int NewID(string table)
         {
             return new SaveSaleDataAccess().GetNewID(table);
+        }
+
+        /// <summary>
+        /// Connections of this process to the SQL Server stand-in (port 14330) that are still open once the
+        /// connection pools have closed their idle ones: those that a job took and never closed.
+        /// </summary>
+        public static int OpenConnections()
+        {
+            SqlConnection.ClearAllPools();
+            return File.ReadAllLines("/proc/net/tcp").Count(line => line.Contains(":37FA 01 "));
         }
     }
 

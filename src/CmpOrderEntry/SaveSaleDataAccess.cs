@@ -114,11 +114,13 @@ namespace CALBETEC.Mercury.Components.OrderEntry
             {
                 Log.Write(LogLevel.ERROR, "Error Standing Order Schedules",
                                            ex);
+                throw new MercuryException(ex.ErrorID, ex);
             }
             catch (Exception ex)
             {
                 Log.Write(LogLevel.ERROR, "Error Standing Order Schedules",
                                            ex);
+                throw new MercuryException(MercuryErrorCode.UnknownError, ex);
             }
             return returnValue;
         }
@@ -233,6 +235,7 @@ namespace CALBETEC.Mercury.Components.OrderEntry
                     if (status < 0 || status > 1)
                     {
                         postProcResult = false;
+                        returnValue = false;
                     }
                 }
 

@@ -305,6 +305,7 @@ namespace CALBETEC.Mercury.Components.OrderEntry
             IDbDataParameter[] parameters = null;
             MercuryDataTransaction transaction = new MercuryDataTransaction(Database);
             bool closedStatus = false;
+            bool committed = false;
             int innerResult = 0;
 
             try
@@ -391,6 +392,7 @@ namespace CALBETEC.Mercury.Components.OrderEntry
                     Log.Write(LogLevel.DEBUG, "End Stored Procedure: POSDeleteTransaction");
                 }
                 transaction.Commit();
+                committed = true;
 
                 int deliveryConfirmationsCount = 0;
                 Log.Write(LogLevel.DEBUG, "Start Stored Procedure: GetPendingDeliveryConfirmationsCount");
@@ -410,6 +412,10 @@ namespace CALBETEC.Mercury.Components.OrderEntry
                     IDPNudge remoteObject =  (IDPNudge)Activator.GetObject(typeof(IDPNudge), myURL);
                     remoteObject.Nudge();
                 }
+            }
+            catch (Exception ex) when (committed)
+            {
+                Log.Write(LogLevel.ERROR, "Sale closed, but the Delivery service was not nudged.", ex);
             }
             catch (MercuryException ex)
             {
@@ -535,15 +541,18 @@ namespace CALBETEC.Mercury.Components.OrderEntry
                 parameters = new[] { DataAccess.CreateParameter(Database, "@saleID", ((SaleDataSet.SaleRow)sales.Sale.Rows[0]).ID) };
                 DataAccess.ExecuteScalar(Database, CommandType.StoredProcedure, "SetRequiresAttentionForSale", parameters);
                 Log.Write(LogLevel.DEBUG, "End Stored Procedure: SetRequiresAttentionForSale");
+                transaction.Commit();
             }
             catch (MercuryException ex)
             {
                 Log.Write(LogLevel.ERROR, "Error occurred attempting to Complete a sale after credit card or debit card processing.", ex);
+                transaction.Rollback();
                 throw new MercuryException((MercuryErrorCode)ex.ErrorID,ex);
             }
             catch (Exception ex)
             {
                 Log.Write(LogLevel.ERROR, "Error occurred attempting to Complete a sale after credit card or debit card processing.", ex);
+                transaction.Rollback();
                 throw new MercuryException(MercuryErrorCode.GENERAL_ERROR, ex);
             }
 

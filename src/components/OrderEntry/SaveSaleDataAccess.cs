@@ -479,6 +479,7 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 					RemoveComment(rd.ID, ((char)SaveSaleResp.CommentType.Attachment).ToString(), string.Empty);
 
 					// Save the Recipient.
+					recipientID = -1;
 					if(recipient != null)
 					{
 						RecipientDataSet.RecipientRow[] recipientRow = (RecipientDataSet.RecipientRow[])recipient.Recipient.Select(filterString);

@@ -179,7 +179,7 @@ namespace CALBETEC.Mercury.Components.OrderEntry
             {
                 Log.Write(LogLevel.ERROR,
                     String.Format("Error saving Pos Session Drawer: {0}, posSessionID: {1}, drawerCashAmt: {2}, drawerCheckAmt: {3}",
-                    posSessionID.ToString(), drawerCashAmt.ToString(), drawerCheckAmt.ToString()), mex);
+                    mex.Message, posSessionID.ToString(), drawerCashAmt.ToString(), drawerCheckAmt.ToString()), mex);
 
                 throw new MercuryException(
                 (MercuryErrorCode)mex.ErrorID, mex);
@@ -188,7 +188,7 @@ namespace CALBETEC.Mercury.Components.OrderEntry
             {
                 Log.Write(LogLevel.ERROR,
                     String.Format("Error saving Pos Session Drawer: {0}, posSessionID: {1}, drawerCashAmt: {2}, drawerCheckAmt: {3}",
-                    posSessionID.ToString(), drawerCashAmt.ToString(), drawerCheckAmt.ToString()), e);
+                    e.Message, posSessionID.ToString(), drawerCashAmt.ToString(), drawerCheckAmt.ToString()), e);
 
                 throw new MercuryException(MercuryErrorCode.MERCURY_RUNTIME_ERROR, e);
             }

@@ -90,7 +90,7 @@ namespace CALBETEC.Mercury.Components.OrderEntry
                     string sqlDeleteItem = string.Format("DELETE FROM ITEM WHERE ID = {0}",
                         item.ID.ToString());
 
-                    DataAccess.ExecuteScalar(Database.Mercury, CommandType.Text, sqlDeleteItem);
+                    DataAccess.ExecuteScalar(transaction, CommandType.Text, sqlDeleteItem);
                 }
                 else
                 {

@@ -132,6 +132,11 @@ namespace CALBETEC.Mercury.Components.OrderEntry
                     commitTransStatus = SavePayments(saleRow, payments, trans);
                 }
 
+                if(commitTransStatus == false)
+                {
+                    throw new Exception(string.Format("Unable to save sale ID: {0}", saleID));
+                }
+
                 SaveCardRecipients(cardRecipient);
 
                 SaveMarketingAnswers(marketingAnswers);
@@ -490,7 +495,7 @@ namespace CALBETEC.Mercury.Components.OrderEntry
         {
             bool refundSucceeded = true;
             string ticketInfo = string.Empty;
-			MercuryDataTransaction trans = DataAccess.CreateTransaction(Database);
+			MercuryDataTransaction trans = null;
 
             try
             {
@@ -521,7 +526,7 @@ namespace CALBETEC.Mercury.Components.OrderEntry
                     parms1[3] = DataAccess.CreateParameter(Database, "@ticketid", ticketID) ;
                     parms1[4] = DataAccess.CreateParameter(Database, "@OrigSaleID", originalSaleID) ;
                     parms1[5] = DataAccess.CreateParameter(Database, "@CurTickPos", position);
-					scalar += (int)DataAccess.ExecuteScalar(trans, CommandType.StoredProcedure, "UpdateSaleTicketRefundStatus", parms1);
+					scalar = Math.Min(scalar, (int)DataAccess.ExecuteScalar(trans, CommandType.StoredProcedure, "UpdateSaleTicketRefundStatus", parms1));
                     Log.Write(LogLevel.DEBUG, "End Stored Procedure: UpdateSaleTicketRefundStatus", new object[]{});
 
 				
@@ -536,7 +541,10 @@ namespace CALBETEC.Mercury.Components.OrderEntry
             catch (Exception e)
             {
                 Log.Write(LogLevel.ERROR, "Error occurred attempting to Refund ticket for: " + ticketInfo, e); 
-                trans.Rollback();
+                if (trans != null)
+                {
+                    trans.Rollback();
+                }
                 refundSucceeded = false;
             }   
 			
