@@ -4,7 +4,7 @@ using System.Configuration;
 namespace CALBETEC.Mercury.Common
 {
     /// <summary>
-    /// Log levels, least to most severe. Debug, Info and Error are other spellings of the same levels.
+    /// Log levels, least to most severe.
     /// </summary>
     public enum LogLevel
     {
@@ -13,10 +13,7 @@ namespace CALBETEC.Mercury.Common
         DEBUG = 2,
         INFO = 3,
         WARN = 4,
-        ERROR = 5,
-        Debug = DEBUG,
-        Info = INFO,
-        Error = ERROR
+        ERROR = 5
     }
 
     /// <summary>
@@ -46,7 +43,7 @@ namespace CALBETEC.Mercury.Common
             {
                 return;
             }
-            Console.Error.WriteLine("{0:yyyy-MM-dd HH:mm:ss} {1} {2}: {3}", DateTime.Now, (LogLevel)(int)level, _source, message);
+            Console.Error.WriteLine("{0:yyyy-MM-dd HH:mm:ss} {1} {2}: {3}", DateTime.Now, level, _source, message);
         }
 
         public void Write(LogLevel level, string format, params object[] args)

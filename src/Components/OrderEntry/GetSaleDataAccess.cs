@@ -28,7 +28,7 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 
 			try
 			{
-				Log.Write(LogLevel.Debug, string.Format("Getting Ticket for Sale ID: {0}",saleID.ToString()));
+				Log.Write(LogLevel.DEBUG, string.Format("Getting Ticket for Sale ID: {0}",saleID.ToString()));
 
 				// Verify ID
 				if (saleID < 0)
@@ -37,25 +37,21 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 				}
 
 				// Build the parameter list
-				IDbDataParameter[] parms = null;
-				IDbDataParameter[] temp = { DataAccess.CreateParameter(Database, "@saleID", saleID),
+				IDbDataParameter[] parms = { DataAccess.CreateParameter(Database, "@saleID", saleID),
 											
 										  };
-
-				// Replace null as the paramaters
-				parms = temp;
 
 				// Execute the dataAccess
 				tickets = (TicketDataSet)DataAccess.ExecuteDataset(Database, CommandType.StoredProcedure, "GetTickets" ,new TicketDataSet(), parms );
 			}
-            catch (MercuryException creditException)
+            catch (MercuryException mercuryException)
             {
-                Log.Write(LogLevel.Error, string.Format("Error occurred attempting to load Ticket Sale ID: {0}",saleID.ToString()), creditException);
-                throw new MercuryException(creditException.ErrorID, creditException);
+                Log.Write(LogLevel.ERROR, string.Format("Error occurred attempting to load Ticket Sale ID: {0}",saleID.ToString()), mercuryException);
+                throw new MercuryException(mercuryException.ErrorID, mercuryException);
             }
             catch (Exception genericException) 
             {
-                Log.Write(LogLevel.Error, string.Format("Error occurred attempting to load Ticket Sale ID: {0}",saleID.ToString()), genericException);
+                Log.Write(LogLevel.ERROR, string.Format("Error occurred attempting to load Ticket Sale ID: {0}",saleID.ToString()), genericException);
                 throw new MercuryException(MercuryErrorCode.Unknown, genericException);
             } 
 
@@ -74,7 +70,7 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 
             try 
             {
-                Log.Write(LogLevel.Debug, string.Format("Getting Ticket with ID: {0}", ticketID.ToString()));
+                Log.Write(LogLevel.DEBUG, string.Format("Getting Ticket with ID: {0}", ticketID.ToString()));
 
 				// Verify ID
 				if (ticketID < 0)
@@ -90,14 +86,14 @@ namespace CALBETEC.Mercury.Components.OrderEntry
                 ticket = (TicketDataSet)DataAccess.ExecuteDataset(Database, CommandType.StoredProcedure, "GetTicket",
                     new TicketDataSet(), parms);
             }
-            catch (MercuryException creditException)
+            catch (MercuryException mercuryException)
             {
-                Log.Write(LogLevel.Error, string.Format("Error occurred attempting to load Ticket with ID: {0}", ticketID.ToString()), creditException);
-                throw new MercuryException(creditException.ErrorID, creditException);
+                Log.Write(LogLevel.ERROR, string.Format("Error occurred attempting to load Ticket with ID: {0}", ticketID.ToString()), mercuryException);
+                throw new MercuryException(mercuryException.ErrorID, mercuryException);
             }
             catch (Exception genericException) 
             {
-                Log.Write(LogLevel.Error, string.Format("Error occurred attempting to load Ticket with ID: {0}", ticketID.ToString()), genericException);
+                Log.Write(LogLevel.ERROR, string.Format("Error occurred attempting to load Ticket with ID: {0}", ticketID.ToString()), genericException);
                 throw new MercuryException(MercuryErrorCode.Unknown, genericException);
             } 
 
@@ -111,11 +107,11 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 		/// <returns>A TicketStatusDataSet with the details of the Ticket</returns>
 		public TicketStatusDataSet GetTicketStatus(int ticketID)
 		{
-			TicketStatusDataSet ticket = null;
+			TicketStatusDataSet ticketStatus = null;
 
             try 
             {
-                Log.Write(LogLevel.Debug, string.Format("Getting Ticket with ID: {0}", ticketID.ToString()));
+                Log.Write(LogLevel.DEBUG, string.Format("Getting Ticket with ID: {0}", ticketID.ToString()));
 
 				// Verify ID
 				if (ticketID < 0)
@@ -128,28 +124,28 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 										   };
 
                 // Execute the dataAccess
-                ticket = (TicketStatusDataSet)DataAccess.ExecuteDataset(Database, CommandType.StoredProcedure, "GetTicketStatus",
+                ticketStatus = (TicketStatusDataSet)DataAccess.ExecuteDataset(Database, CommandType.StoredProcedure, "GetTicketStatus",
                     new TicketStatusDataSet(), parms);
             }
-            catch (MercuryException creditException)
+            catch (MercuryException mercuryException)
             {
-                Log.Write(LogLevel.Error, string.Format("Error occurred attempting to load TicketStatus with ID: {0}", ticketID.ToString()), creditException);
-                throw new MercuryException(creditException.ErrorID, creditException);
+                Log.Write(LogLevel.ERROR, string.Format("Error occurred attempting to load TicketStatus with ID: {0}", ticketID.ToString()), mercuryException);
+                throw new MercuryException(mercuryException.ErrorID, mercuryException);
             }
             catch (Exception genericException) 
             {
-                Log.Write(LogLevel.Error, string.Format("Error occurred attempting to load TicketStatus with ID: {0}", ticketID.ToString()), genericException);
+                Log.Write(LogLevel.ERROR, string.Format("Error occurred attempting to load TicketStatus with ID: {0}", ticketID.ToString()), genericException);
                 throw new MercuryException(MercuryErrorCode.Unknown, genericException);
             } 
 
-            return ticket;
+            return ticketStatus;
 		}
 
 		public void SaveTicketStatus(int ticketID, int deliveryStatus, DateTime deliveryDate)
 		{
             try 
             {
-                Log.Write(LogLevel.Debug, string.Format("Getting Ticket with ID: {0}", ticketID.ToString()));
+                Log.Write(LogLevel.DEBUG, string.Format("Getting Ticket with ID: {0}", ticketID.ToString()));
 
 				// Verify ID
 				if (ticketID < 0)
@@ -158,24 +154,22 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 				}
                 
 				// Build the param 
-				IDbDataParameter[] parms = null;
-				IDbDataParameter[] temp = { DataAccess.CreateParameter(Database, "@ticketID", ticketID),
+				IDbDataParameter[] parms = { DataAccess.CreateParameter(Database, "@ticketID", ticketID),
 											DataAccess.CreateParameter(Database, "@deliveryStatus", deliveryStatus),
 											DataAccess.CreateParameter(Database, "@deliveryDate", deliveryDate),
 										  };
-				parms = temp;
 
                 // Execute the dataAccess
                 DataAccess.ExecuteScalar(Database, CommandType.StoredProcedure, "SaveTicketStatus", parms);
             }
-            catch (MercuryException creditException)
+            catch (MercuryException mercuryException)
             {
-				Log.Write(LogLevel.Error, string.Format("Error occurred attempting to save TicketStatus with ID: {0}", ticketID.ToString()), creditException);
-                throw new MercuryException(creditException.ErrorID, creditException);
+				Log.Write(LogLevel.ERROR, string.Format("Error occurred attempting to save TicketStatus with ID: {0}", ticketID.ToString()), mercuryException);
+                throw new MercuryException(mercuryException.ErrorID, mercuryException);
             }
             catch (Exception genericException) 
             {
-                Log.Write(LogLevel.Error, string.Format("Error occurred attempting to save TicketStatus with ID: {0}", ticketID.ToString()), genericException);
+                Log.Write(LogLevel.ERROR, string.Format("Error occurred attempting to save TicketStatus with ID: {0}", ticketID.ToString()), genericException);
                 throw new MercuryException(MercuryErrorCode.Unknown, genericException);
             } 
 		}
@@ -191,7 +185,7 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 
             try 
             {
-                Log.Write(LogLevel.Debug, string.Format("Getting Recipient: {0}", recipientID.ToString()));
+                Log.Write(LogLevel.DEBUG, string.Format("Getting Recipient: {0}", recipientID.ToString()));
 
 				// Verify ID
 				if (recipientID < 0)
@@ -200,26 +194,22 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 				}
 
 				// Build the parameter list
-				IDbDataParameter[] parms = null;
-				IDbDataParameter[] temp = { DataAccess.CreateParameter(Database, "@recipientID", recipientID),
+				IDbDataParameter[] parms = { DataAccess.CreateParameter(Database, "@recipientID", recipientID),
 											
 										  };
-
-				// Replace null as the paramaters
-				parms = temp;
 
                 // Execute the dataAccess
                 recipient = (RecipientDataSet)DataAccess.ExecuteDataset(Database, CommandType.StoredProcedure, "GetRecipient",
                     new RecipientDataSet(), parms);
             }
-            catch (MercuryException creditException)
+            catch (MercuryException mercuryException)
             {
-                Log.Write(LogLevel.Error, string.Format("Error occurred attempting to load Recipient ID: {0}", recipientID.ToString()), creditException);
-                throw new MercuryException(creditException.ErrorID, creditException);
+                Log.Write(LogLevel.ERROR, string.Format("Error occurred attempting to load Recipient ID: {0}", recipientID.ToString()), mercuryException);
+                throw new MercuryException(mercuryException.ErrorID, mercuryException);
             }
             catch (Exception genericException) 
             {
-                Log.Write(LogLevel.Error, string.Format("Error occurred attempting to load Recipient ID: {0}", recipientID.ToString()), genericException);
+                Log.Write(LogLevel.ERROR, string.Format("Error occurred attempting to load Recipient ID: {0}", recipientID.ToString()), genericException);
                 throw new MercuryException(MercuryErrorCode.Unknown, genericException);
             } 
 
@@ -233,11 +223,11 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 		/// <returns>A AnswerDataSet with the details of the Answers</returns>
         public AnswerDataSet GetAnswers(int indvOrgID, string indvOrgTypCD)
         {
-            AnswerDataSet recipient = null;
+            AnswerDataSet answers = null;
 
             try 
             {
-                Log.Write(LogLevel.Debug, string.Format("Getting Answers for indvOrgID: {0}, indvOrgTypCD: {1}", indvOrgID.ToString(), indvOrgTypCD));
+                Log.Write(LogLevel.DEBUG, string.Format("Getting Answers for indvOrgID: {0}, indvOrgTypCD: {1}", indvOrgID.ToString(), indvOrgTypCD));
 				
 				// Verify ID
 				if (indvOrgID < 0)
@@ -246,35 +236,31 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 				}
 
 				// Build the parameter list
-				IDbDataParameter[] parms = null;
-				IDbDataParameter[] temp = { DataAccess.CreateParameter(Database, "@indvOrgID", indvOrgID),
+				IDbDataParameter[] parms = { DataAccess.CreateParameter(Database, "@indvOrgID", indvOrgID),
 											DataAccess.CreateParameter(Database, "@indvOrgTypCD", indvOrgTypCD),
 											
 										  };
 
-				// Replace null as the paramaters
-				parms = temp;
-
                 // Execute the dataAccess
-                recipient = (AnswerDataSet)DataAccess.ExecuteDataset(Database, CommandType.StoredProcedure, "GetAnswers",
+                answers = (AnswerDataSet)DataAccess.ExecuteDataset(Database, CommandType.StoredProcedure, "GetAnswers",
                     new AnswerDataSet(), parms);
             }
-            catch (MercuryException creditException)
+            catch (MercuryException mercuryException)
             {
-                Log.Write(LogLevel.Error,
+                Log.Write(LogLevel.ERROR,
                     string.Format("Error occurred attempting to load Answers for indvOrgID: {0}, indvOrgTypCD: {1}", indvOrgID.ToString(), indvOrgTypCD),
-                    creditException);
-                throw new MercuryException(creditException.ErrorID, creditException);
+                    mercuryException);
+                throw new MercuryException(mercuryException.ErrorID, mercuryException);
             }
             catch (Exception genericException) 
             {
-                Log.Write(LogLevel.Error,
+                Log.Write(LogLevel.ERROR,
                     string.Format("Error occurred attempting to load Answers for indvOrgID: {0}, indvOrgTypCD: {1}", indvOrgID.ToString(), indvOrgTypCD),
                     genericException);
                 throw new MercuryException(MercuryErrorCode.Unknown, genericException);
             } 
 
-            return recipient;
+            return answers;
         }
 
 		/// <summary>
@@ -288,7 +274,7 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 
             try 
             {
-                Log.Write(LogLevel.Debug, string.Format("Getting Item with Ticket ID: {0}", ticketID.ToString()));
+                Log.Write(LogLevel.DEBUG, string.Format("Getting Item with Ticket ID: {0}", ticketID.ToString()));
 
 				// Verify ID
 				if (ticketID < 0)
@@ -297,26 +283,22 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 				}
 
 				// Build the parameter list
-				IDbDataParameter[] parms = null;
-				IDbDataParameter[] temp = { DataAccess.CreateParameter(Database, "@ticketID", ticketID),
+				IDbDataParameter[] parms = { DataAccess.CreateParameter(Database, "@ticketID", ticketID),
 											
 										  };
-
-				// Replace null as the paramaters
-				parms = temp;
 
                 // Execute the dataAccess
                 items = (ItemDataSet)DataAccess.ExecuteDataset(Database, CommandType.StoredProcedure, 
                                                          "GetItems", new ItemDataSet(), parms);
             }
-            catch (MercuryException creditException)
+            catch (MercuryException mercuryException)
             {
-                Log.Write(LogLevel.Error, string.Format("Error occurred attempting to load Items from Ticket ID: {0}", ticketID.ToString()), creditException);
-                throw new MercuryException(creditException.ErrorID, creditException);
+                Log.Write(LogLevel.ERROR, string.Format("Error occurred attempting to load Items from Ticket ID: {0}", ticketID.ToString()), mercuryException);
+                throw new MercuryException(mercuryException.ErrorID, mercuryException);
             }
             catch (Exception genericException) 
             {
-                Log.Write(LogLevel.Error, string.Format("Error occurred attempting to load Items from Ticket ID: {0}", ticketID.ToString()), genericException);
+                Log.Write(LogLevel.ERROR, string.Format("Error occurred attempting to load Items from Ticket ID: {0}", ticketID.ToString()), genericException);
                 throw new MercuryException(MercuryErrorCode.Unknown, genericException);
             } 
             
@@ -334,7 +316,7 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 
             try 
             {
-                Log.Write(LogLevel.Debug, string.Format("Getting Item with ID: {0}", itemID.ToString()));
+                Log.Write(LogLevel.DEBUG, string.Format("Getting Item with ID: {0}", itemID.ToString()));
 
 				// Verify ID
 				if (itemID < 0)
@@ -350,14 +332,14 @@ namespace CALBETEC.Mercury.Components.OrderEntry
                 item = (ItemDataSet)DataAccess.ExecuteDataset(Database, CommandType.StoredProcedure, 
                                                          "GetItem", new ItemDataSet(), parms);
             } 
-            catch (MercuryException creditException)
+            catch (MercuryException mercuryException)
             {
-                Log.Write(LogLevel.Error, string.Format("Error occurred attempting to load Item with ID: {0}", itemID.ToString()), creditException);
-                throw new MercuryException(creditException.ErrorID, creditException);
+                Log.Write(LogLevel.ERROR, string.Format("Error occurred attempting to load Item with ID: {0}", itemID.ToString()), mercuryException);
+                throw new MercuryException(mercuryException.ErrorID, mercuryException);
             }
             catch (Exception genericException) 
             {
-                Log.Write(LogLevel.Error, string.Format("Error occurred attempting to load Item with ID: {0}", itemID.ToString()), genericException);
+                Log.Write(LogLevel.ERROR, string.Format("Error occurred attempting to load Item with ID: {0}", itemID.ToString()), genericException);
                 throw new MercuryException(MercuryErrorCode.Unknown, genericException);
             } 
 
@@ -375,7 +357,7 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 
             try 
             {
-                Log.Write(LogLevel.Debug, string.Format("Getting Item with ID: {0}", itemID.ToString()));
+                Log.Write(LogLevel.DEBUG, string.Format("Getting Item with ID: {0}", itemID.ToString()));
 
 				// Verify ID
 				if (itemID < 0)
@@ -391,14 +373,14 @@ namespace CALBETEC.Mercury.Components.OrderEntry
                 item = (ItemDataSet)DataAccess.ExecuteDataset(transaction, CommandType.StoredProcedure, 
                                                          "GetItem", new ItemDataSet(), parms);
             } 
-            catch (MercuryException creditException)
+            catch (MercuryException mercuryException)
             {
-                Log.Write(LogLevel.Error, string.Format("Error occurred attempting to load Item with ID: {0}", itemID.ToString()), creditException);
-                throw new MercuryException(creditException.ErrorID, creditException);
+                Log.Write(LogLevel.ERROR, string.Format("Error occurred attempting to load Item with ID: {0}", itemID.ToString()), mercuryException);
+                throw new MercuryException(mercuryException.ErrorID, mercuryException);
             }
             catch (Exception genericException) 
             {
-                Log.Write(LogLevel.Error, string.Format("Error occurred attempting to load Item with ID: {0}", itemID.ToString()), genericException);
+                Log.Write(LogLevel.ERROR, string.Format("Error occurred attempting to load Item with ID: {0}", itemID.ToString()), genericException);
                 throw new MercuryException(MercuryErrorCode.Unknown, genericException);
             } 
 
@@ -416,7 +398,7 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 
             try 
             {
-                Log.Write(LogLevel.Debug, string.Format("Getting Item with Sale ID: {0}", saleID.ToString()));
+                Log.Write(LogLevel.DEBUG, string.Format("Getting Item with Sale ID: {0}", saleID.ToString()));
 
 				// Verify ID
 				if (saleID < 0)
@@ -425,26 +407,22 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 				}
 
 				// Build the parameter list
-				IDbDataParameter[] parms = null;
-				IDbDataParameter[] temp = { DataAccess.CreateParameter(Database, "@saleID", saleID),
+				IDbDataParameter[] parms = { DataAccess.CreateParameter(Database, "@saleID", saleID),
 											
 										  };
-
-				// Replace null as the paramaters
-				parms = temp;
 
                 // Execute the dataAccess
                 items = (ItemDataSet)DataAccess.ExecuteDataset(Database, CommandType.StoredProcedure, 
                                                          "GetItemsPerSale", new ItemDataSet(), parms);
             } 
-            catch (MercuryException creditException)
+            catch (MercuryException mercuryException)
             {
-                Log.Write(LogLevel.Error, string.Format("Error occurred attempting to load Items from Sale ID: {0}", saleID.ToString()), creditException);
-                throw new MercuryException(creditException.ErrorID, creditException);
+                Log.Write(LogLevel.ERROR, string.Format("Error occurred attempting to load Items from Sale ID: {0}", saleID.ToString()), mercuryException);
+                throw new MercuryException(mercuryException.ErrorID, mercuryException);
             }
             catch (Exception genericException) 
             {
-                Log.Write(LogLevel.Error, string.Format("Error occurred attempting to load Items from Sale ID: {0}", saleID.ToString()), genericException);
+                Log.Write(LogLevel.ERROR, string.Format("Error occurred attempting to load Items from Sale ID: {0}", saleID.ToString()), genericException);
                 throw new MercuryException(MercuryErrorCode.Unknown, genericException);
             } 
 
@@ -458,11 +436,11 @@ namespace CALBETEC.Mercury.Components.OrderEntry
         /// <returns>A Dataset containing all the Credit Card Payments for a Sale</returns>
         public CreditCardPaymentDataSet GetCreditCardPayments(int saleID)
         {
-            CreditCardPaymentDataSet items = null;
+            CreditCardPaymentDataSet creditCardPayments = null;
 
             try 
             {
-                Log.Write(LogLevel.Debug, string.Format("Getting Item with Sale ID: {0}", saleID.ToString()));
+                Log.Write(LogLevel.DEBUG, string.Format("Getting Item with Sale ID: {0}", saleID.ToString()));
 
 				// Verify ID
 				if (saleID < 0)
@@ -471,30 +449,26 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 				}
 
 				// Build the parameter list
-				IDbDataParameter[] parms = null;
-				IDbDataParameter[] temp = { DataAccess.CreateParameter(Database, "@saleID", saleID),
+				IDbDataParameter[] parms = { DataAccess.CreateParameter(Database, "@saleID", saleID),
 											
 										  };
 
-				// Replace null as the paramaters
-				parms = temp;
-
                 // Execute the dataAccess
-                items = (CreditCardPaymentDataSet)DataAccess.ExecuteDataset(Database, CommandType.StoredProcedure, 
+                creditCardPayments = (CreditCardPaymentDataSet)DataAccess.ExecuteDataset(Database, CommandType.StoredProcedure, 
                     "GetCreditCardPayments", new CreditCardPaymentDataSet(), parms);
             } 
-            catch (MercuryException creditException)
+            catch (MercuryException mercuryException)
             {
-                Log.Write(LogLevel.Error, string.Format("Error occurred attempting to load CreditCard Payments for Sale ID: {0}", saleID.ToString()), creditException);
-                throw new MercuryException(creditException.ErrorID, creditException);
+                Log.Write(LogLevel.ERROR, string.Format("Error occurred attempting to load CreditCard Payments for Sale ID: {0}", saleID.ToString()), mercuryException);
+                throw new MercuryException(mercuryException.ErrorID, mercuryException);
             }
             catch (Exception genericException) 
             {
-                Log.Write(LogLevel.Error, string.Format("Error occurred attempting to load CreditCard Payments for Sale ID: {0}", saleID.ToString()), genericException);
+                Log.Write(LogLevel.ERROR, string.Format("Error occurred attempting to load CreditCard Payments for Sale ID: {0}", saleID.ToString()), genericException);
                 throw new MercuryException(MercuryErrorCode.Unknown, genericException);
             } 
 
-            return items;
+            return creditCardPayments;
         }
         
         /// <summary>
@@ -504,11 +478,11 @@ namespace CALBETEC.Mercury.Components.OrderEntry
         /// <returns>A Dataset containing all the Payments for a Sale</returns>
         public PaymentDataSet GetPayments(int saleID)
         {
-            PaymentDataSet items = null;
+            PaymentDataSet payments = null;
 
             try 
             {
-                Log.Write(LogLevel.Debug, string.Format("Getting Payments with Sale ID: {0}", saleID.ToString()));
+                Log.Write(LogLevel.DEBUG, string.Format("Getting Payments with Sale ID: {0}", saleID.ToString()));
 
 				// Verify ID
 				if (saleID < 0)
@@ -517,30 +491,26 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 				}
 
 				// Build the parameter list
-				IDbDataParameter[] parms = null;
-				IDbDataParameter[] temp = { DataAccess.CreateParameter(Database, "@saleID", saleID),
+				IDbDataParameter[] parms = { DataAccess.CreateParameter(Database, "@saleID", saleID),
 											
 										  };
 
-				// Replace null as the paramaters
-				parms = temp;
-
                 // Execute the dataAccess
-                items = (PaymentDataSet)DataAccess.ExecuteDataset(Database, CommandType.StoredProcedure, 
+                payments = (PaymentDataSet)DataAccess.ExecuteDataset(Database, CommandType.StoredProcedure, 
                                                                   "GetPayments", new PaymentDataSet(), parms);
             } 
-            catch (MercuryException creditException)
+            catch (MercuryException mercuryException)
             {
-                Log.Write(LogLevel.Error, string.Format("Error occurred attempting to load Payments from Sale ID: {0}", saleID.ToString()), creditException);
-                throw new MercuryException(creditException.ErrorID, creditException);
+                Log.Write(LogLevel.ERROR, string.Format("Error occurred attempting to load Payments from Sale ID: {0}", saleID.ToString()), mercuryException);
+                throw new MercuryException(mercuryException.ErrorID, mercuryException);
             }
             catch (Exception genericException) 
             {
-                Log.Write(LogLevel.Error, string.Format("Error occurred attempting to load Payments from Sale ID: {0}", saleID.ToString()), genericException);
+                Log.Write(LogLevel.ERROR, string.Format("Error occurred attempting to load Payments from Sale ID: {0}", saleID.ToString()), genericException);
                 throw new MercuryException(MercuryErrorCode.Unknown, genericException);
             } 
 
-            return items;
+            return payments;
         }
 
         /// <summary>
@@ -551,7 +521,7 @@ namespace CALBETEC.Mercury.Components.OrderEntry
         /// <returns>Item id</returns>
         public int GetItemID(TicketDataSet.TicketRow ticketRow, ItemDataSet.ItemRow item)
         {
-            Log.Write(LogLevel.Debug, "Calling GetItemID");
+            Log.Write(LogLevel.DEBUG, "Calling GetItemID");
             
             int itemID		= -1,
                 ticketID	= -1,
@@ -569,13 +539,13 @@ namespace CALBETEC.Mercury.Components.OrderEntry
             }
             catch (MercuryException m)
             {
-                Log.Write(LogLevel.Error, string.Format("Error occurred attempting to Get the Item id for Ticket: {0}, itemID: {1}", ticketID.ToString(), itemID), m);
+                Log.Write(LogLevel.ERROR, string.Format("Error occurred attempting to Get the Item id for Ticket: {0}, itemID: {1}", ticketID.ToString(), itemID), m);
             }
             catch (Exception g) 
             {
-                Log.Write(LogLevel.Error, string.Format("Error occurred attempting to Get the Item id for Ticket: {0}, itemID: {1}", ticketID.ToString(), itemID), g);
+                Log.Write(LogLevel.ERROR, string.Format("Error occurred attempting to Get the Item id for Ticket: {0}, itemID: {1}", ticketID.ToString(), itemID), g);
             } 
-            Log.Write(LogLevel.Debug, string.Format("Call to GetItemID finished, returning ID: {0} ", itemID.ToString()));
+            Log.Write(LogLevel.DEBUG, string.Format("Call to GetItemID finished, returning ID: {0} ", itemID.ToString()));
             return itemID;
         }
         
@@ -587,7 +557,7 @@ namespace CALBETEC.Mercury.Components.OrderEntry
         /// <returns>Payment Id</returns>
         public int GetPaymentID(SaleDataSet.SaleRow saleRow, PaymentDataSet.PaymentRow payment)
         {
-            Log.Write(LogLevel.Debug, "Calling GetPaymentID");
+            Log.Write(LogLevel.DEBUG, "Calling GetPaymentID");
             
             int paymentID	= -1,
                 saleID		= -1,
@@ -605,13 +575,13 @@ namespace CALBETEC.Mercury.Components.OrderEntry
             }
             catch (MercuryException m)
             {
-                Log.Write(LogLevel.Error, string.Format("Error occurred attempting to Get the Payment id for Sale: {0}, itemNum: {1}", saleID.ToString(), itemNum), m);
+                Log.Write(LogLevel.ERROR, string.Format("Error occurred attempting to Get the Payment id for Sale: {0}, itemNum: {1}", saleID.ToString(), itemNum), m);
             }
             catch (Exception g) 
             {
-                Log.Write(LogLevel.Error, string.Format("Error occurred attempting to Get the Payment id for Sale: {0}, itemNum: {1}", saleID.ToString(), itemNum), g);
+                Log.Write(LogLevel.ERROR, string.Format("Error occurred attempting to Get the Payment id for Sale: {0}, itemNum: {1}", saleID.ToString(), itemNum), g);
             } 
-            Log.Write(LogLevel.Debug, string.Format("Call to GetPaymentID finished, returning ID: {0} ", paymentID.ToString()));
+            Log.Write(LogLevel.DEBUG, string.Format("Call to GetPaymentID finished, returning ID: {0} ", paymentID.ToString()));
             return paymentID;
         }
         /// <summary>
@@ -622,7 +592,7 @@ namespace CALBETEC.Mercury.Components.OrderEntry
         /// <returns>Payment Id</returns>
         public int GetPaymentID(SaleDataSet.SaleRow saleRow, PaymentDataSet.PaymentRow payment, MercuryDataTransaction transaction)
         {
-            Log.Write(LogLevel.Debug, "Calling GetPaymentID");
+            Log.Write(LogLevel.DEBUG, "Calling GetPaymentID");
             
             int paymentID	= -1,
                 saleID		= -1,
@@ -640,13 +610,13 @@ namespace CALBETEC.Mercury.Components.OrderEntry
             }
             catch (MercuryException m)
             {
-                Log.Write(LogLevel.Error, string.Format("Error occurred attempting to Get the Payment id for Sale: {0}, itemNum: {1}", saleID.ToString(), itemNum), m);
+                Log.Write(LogLevel.ERROR, string.Format("Error occurred attempting to Get the Payment id for Sale: {0}, itemNum: {1}", saleID.ToString(), itemNum), m);
             }
             catch (Exception g) 
             {
-                Log.Write(LogLevel.Error, string.Format("Error occurred attempting to Get the Payment id for Sale: {0}, itemNum: {1}", saleID.ToString(), itemNum), g);
+                Log.Write(LogLevel.ERROR, string.Format("Error occurred attempting to Get the Payment id for Sale: {0}, itemNum: {1}", saleID.ToString(), itemNum), g);
             } 
-            Log.Write(LogLevel.Debug, string.Format("Call to GetPaymentID finished, returning ID: {0} ", paymentID.ToString()));
+            Log.Write(LogLevel.DEBUG, string.Format("Call to GetPaymentID finished, returning ID: {0} ", paymentID.ToString()));
             return paymentID;
         }
 
@@ -657,11 +627,11 @@ namespace CALBETEC.Mercury.Components.OrderEntry
         /// <returns>A Dataset containing all the information from a Payment</returns>
         public PaymentDataSet GetPayment(int paymentID)
         {
-            PaymentDataSet items = null;
+            PaymentDataSet payment = null;
 
             try 
             {
-                Log.Write(LogLevel.Debug, string.Format("Getting Payment with ID: {0}", paymentID.ToString()));
+                Log.Write(LogLevel.DEBUG, string.Format("Getting Payment with ID: {0}", paymentID.ToString()));
 
 				// Verify ID
 				if (paymentID < 0)
@@ -675,21 +645,21 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 										   };
 
                 // Execute the dataAccess
-                items = (PaymentDataSet)DataAccess.ExecuteDataset(Database, CommandType.StoredProcedure, 
+                payment = (PaymentDataSet)DataAccess.ExecuteDataset(Database, CommandType.StoredProcedure, 
                                                                   "GetPayment", new PaymentDataSet(), parms);
             } 
-            catch (MercuryException creditException)
+            catch (MercuryException mercuryException)
             {
-                Log.Write(LogLevel.Error, string.Format("Error occurred attempting to load Payment with ID: {0}", paymentID.ToString()), creditException);
-                throw new MercuryException(creditException.ErrorID, creditException);
+                Log.Write(LogLevel.ERROR, string.Format("Error occurred attempting to load Payment with ID: {0}", paymentID.ToString()), mercuryException);
+                throw new MercuryException(mercuryException.ErrorID, mercuryException);
             }
             catch (Exception genericException) 
             {
-                Log.Write(LogLevel.Error, string.Format("Error occurred attempting to load Payment with ID: {0}", paymentID.ToString()), genericException);
+                Log.Write(LogLevel.ERROR, string.Format("Error occurred attempting to load Payment with ID: {0}", paymentID.ToString()), genericException);
                 throw new MercuryException(MercuryErrorCode.Unknown, genericException);
             } 
 
-            return items;
+            return payment;
         }
 
         /// <summary>
@@ -703,7 +673,7 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 
             try 
             {
-                Log.Write(LogLevel.Debug, string.Format("Getting Wire Out Order data for Ticket ID: {0}", ticketID.ToString()));
+                Log.Write(LogLevel.DEBUG, string.Format("Getting Wire Out Order data for Ticket ID: {0}", ticketID.ToString()));
 
 				// Verify ID
 				if (ticketID < 0)
@@ -712,26 +682,22 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 				}
 
 				// Build the parameter list
-				IDbDataParameter[] parms = null;
-				IDbDataParameter[] temp = { DataAccess.CreateParameter(Database, "@ticketID", ticketID),
+				IDbDataParameter[] parms = { DataAccess.CreateParameter(Database, "@ticketID", ticketID),
 											
 										  };
-
-				// Replace null as the paramaters
-				parms = temp;
 
                 // Execute the dataAccess
                 wireTicket = (WireTicketDataSet)DataAccess.ExecuteDataset(Database, CommandType.StoredProcedure, 
                                                             "GetWireOutOrderInfo", new WireTicketDataSet(), parms);
             }
-            catch (MercuryException creditException)
+            catch (MercuryException mercuryException)
             {
-                Log.Write(LogLevel.Error, string.Format("Error occurred attempting to load Wire Out order Data for Ticket ID: {0}", ticketID.ToString()), creditException);
-                throw new MercuryException(creditException.ErrorID, creditException);
+                Log.Write(LogLevel.ERROR, string.Format("Error occurred attempting to load Wire Out order Data for Ticket ID: {0}", ticketID.ToString()), mercuryException);
+                throw new MercuryException(mercuryException.ErrorID, mercuryException);
             }
             catch (Exception genericException) 
             {
-                Log.Write(LogLevel.Error, string.Format("Error occurred attempting to load Wire Out order Data for Ticket ID: {0}", ticketID.ToString()), genericException);
+                Log.Write(LogLevel.ERROR, string.Format("Error occurred attempting to load Wire Out order Data for Ticket ID: {0}", ticketID.ToString()), genericException);
                 throw new MercuryException(MercuryErrorCode.Unknown, genericException);
             } 
 
@@ -749,7 +715,7 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 
             try 
             {
-                Log.Write(LogLevel.Debug, string.Format("Getting the Attached Wire In Info data for Message ID: {0}", msgID.ToString()));
+                Log.Write(LogLevel.DEBUG, string.Format("Getting the Attached Wire In Info data for Message ID: {0}", msgID.ToString()));
 
 				// Verify ID
 				if (msgID < 0)
@@ -758,26 +724,22 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 				}
 
 				// Build the parameter list
-				IDbDataParameter[] parms = null;
-				IDbDataParameter[] temp = { DataAccess.CreateParameter(Database, "@imsgID", msgID),
+				IDbDataParameter[] parms = { DataAccess.CreateParameter(Database, "@imsgID", msgID),
 											
 										  };
-
-				// Replace null as the paramaters
-				parms = temp;
 
                 // Execute the dataAccess
                 data = (GetAttachedWireInInfoDataSet)DataAccess.ExecuteDataset(Database, CommandType.StoredProcedure, 
                                                             "GetAttachedWireInfo", new GetAttachedWireInInfoDataSet(), parms);
             }
-            catch (MercuryException creditException)
+            catch (MercuryException mercuryException)
             {
-                Log.Write(LogLevel.Error, string.Format("Error occurred attempting to load Attached Wire In Info Data for Message ID: {0}", msgID.ToString()), creditException);
-                throw new MercuryException(creditException.ErrorID, creditException);
+                Log.Write(LogLevel.ERROR, string.Format("Error occurred attempting to load Attached Wire In Info Data for Message ID: {0}", msgID.ToString()), mercuryException);
+                throw new MercuryException(mercuryException.ErrorID, mercuryException);
             }
             catch (Exception genericException) 
             {
-                Log.Write(LogLevel.Error, string.Format("Error occurred attempting to load Attached Wire In Info Data for Message ID: {0}", msgID.ToString()), genericException);
+                Log.Write(LogLevel.ERROR, string.Format("Error occurred attempting to load Attached Wire In Info Data for Message ID: {0}", msgID.ToString()), genericException);
                 throw new MercuryException(MercuryErrorCode.Unknown, genericException);
             } 
 
@@ -795,7 +757,7 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 
             try
             {
-                Log.Write(LogLevel.Debug, string.Format("Getting Sale with Sale ID: {0}",saleID.ToString()));
+                Log.Write(LogLevel.DEBUG, string.Format("Getting Sale with Sale ID: {0}",saleID.ToString()));
 
 				// Verify ID
 				if (saleID < 0)
@@ -804,35 +766,31 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 				}
 
 				// Build the parameter list
-				IDbDataParameter[] parms = null;
-				IDbDataParameter[] temp = { DataAccess.CreateParameter(Database, "@saleID", saleID),
+				IDbDataParameter[] parms = { DataAccess.CreateParameter(Database, "@saleID", saleID),
 											
 										  };
-
-				// Replace null as the paramaters
-				parms = temp;
 
 				// Set the settlement batch info before loading the Sale; failures here are only logged
 				try
 				{
 					DataAccess.ExecuteNonQuery(Database, CommandType.StoredProcedure, "CCAPISetSettlementBatchInfo");
 				}
-				catch (Exception dummyEx)
+				catch (Exception settlementException)
 				{
-					Log.Write(LogLevel.Error, "Error executing stored procedure CCAPISetSettlementBatchInfo", dummyEx);
+					Log.Write(LogLevel.ERROR, "Error executing stored procedure CCAPISetSettlementBatchInfo", settlementException);
 				}
 
 				// Execute the dataAccess for the Sale
 				sale = (SaleDataSet)DataAccess.ExecuteDataset(Database, CommandType.StoredProcedure, "GetSale" ,new SaleDataSet(), parms);
 			}
-			catch (MercuryException creditException)
+			catch (MercuryException mercuryException)
 			{
-				Log.Write(LogLevel.Error, string.Format("Error occurred attempting to load Sale from Sale ID: {0}",saleID.ToString()), creditException);
-				throw new MercuryException(creditException.ErrorID, creditException);
+				Log.Write(LogLevel.ERROR, string.Format("Error occurred attempting to load Sale from Sale ID: {0}",saleID.ToString()), mercuryException);
+				throw new MercuryException(mercuryException.ErrorID, mercuryException);
 			}
 			catch (Exception genericException) 
 			{
-				Log.Write(LogLevel.Error, string.Format("Error occurred attempting to load Sale from Sale ID: {0}",saleID.ToString()), genericException);
+				Log.Write(LogLevel.ERROR, string.Format("Error occurred attempting to load Sale from Sale ID: {0}",saleID.ToString()), genericException);
 				throw new MercuryException(MercuryErrorCode.Unknown, genericException);
 			}
 
@@ -853,7 +811,7 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 			
 			try 
 			{
-				Log.Write(LogLevel.Debug, string.Format("Getting Comments by INDV_ORG_ID: {0}, INDV_ORG_TYP_CD: {1}, and COMMENT_TYP_CD: {2}", indvOrgID.ToString(), indvOrgTypCD.ToString(), commentTypCD));
+				Log.Write(LogLevel.DEBUG, string.Format("Getting Comments by INDV_ORG_ID: {0}, INDV_ORG_TYP_CD: {1}, and COMMENT_TYP_CD: {2}", indvOrgID.ToString(), indvOrgTypCD.ToString(), commentTypCD));
 
 				// Verify ID
 				if (indvOrgID < 0)
@@ -861,26 +819,22 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 					throw new System.Exception("Invalid INDV_ORG_ID. (INDV_ORG_ID is less than zero)" );
 				}
 
-				IDbDataParameter[] parms = null;
-				IDbDataParameter[] temp = { DataAccess.CreateParameter(Database, "@indvOrgID", indvOrgID),
+				IDbDataParameter[] parms = { DataAccess.CreateParameter(Database, "@indvOrgID", indvOrgID),
 											DataAccess.CreateParameter(Database, "@indvOrgTypCD", indvOrgTypCD),
 											DataAccess.CreateParameter(Database, "@commentTypCD", commentTypCD),
 										  };
 
-				// Replace null as the paramaters
-				parms = temp;
-
 				// Execute the dataAccess
 				comments = (CommentsDataSet)DataAccess.ExecuteDataset(Database, CommandType.StoredProcedure, "GetComments" ,new CommentsDataSet(), parms);
 			}
-			catch (MercuryException creditException)
+			catch (MercuryException mercuryException)
 			{
-				Log.Write(LogLevel.Error, string.Format("Error occurred attempting to load Comments from INDV_ORG_ID: {0}, INDV_ORG_TYP_CD: {1}, and COMMENT_TYP_CD: {2}", indvOrgID.ToString(), indvOrgTypCD.ToString(), commentTypCD), creditException);
-				throw new MercuryException(creditException.ErrorID, creditException);
+				Log.Write(LogLevel.ERROR, string.Format("Error occurred attempting to load Comments from INDV_ORG_ID: {0}, INDV_ORG_TYP_CD: {1}, and COMMENT_TYP_CD: {2}", indvOrgID.ToString(), indvOrgTypCD.ToString(), commentTypCD), mercuryException);
+				throw new MercuryException(mercuryException.ErrorID, mercuryException);
 			}
 			catch (Exception genericException) 
 			{
-				Log.Write(LogLevel.Error, string.Format("Error occurred attempting to load Comments from INDV_ORG_ID: {0}, INDV_ORG_TYP_CD: {1}, and COMMENT_TYP_CD: {2}", indvOrgID.ToString(), indvOrgTypCD.ToString(), commentTypCD), genericException);
+				Log.Write(LogLevel.ERROR, string.Format("Error occurred attempting to load Comments from INDV_ORG_ID: {0}, INDV_ORG_TYP_CD: {1}, and COMMENT_TYP_CD: {2}", indvOrgID.ToString(), indvOrgTypCD.ToString(), commentTypCD), genericException);
 				throw new MercuryException(MercuryErrorCode.Unknown, genericException);
 			} 
 
@@ -899,7 +853,7 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 
             try 
             {
-                Log.Write(LogLevel.Debug, string.Format("Getting Wire Order Info from Sale ID: {0}", saleID.ToString()));
+                Log.Write(LogLevel.DEBUG, string.Format("Getting Wire Order Info from Sale ID: {0}", saleID.ToString()));
 
 				// Verify ID
 				if (saleID < 0)
@@ -908,26 +862,22 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 				}
 
 				// Build the parameter list
-				IDbDataParameter[] parms = null;
-				IDbDataParameter[] temp = { DataAccess.CreateParameter(Database, "@saleID", saleID),
+				IDbDataParameter[] parms = { DataAccess.CreateParameter(Database, "@saleID", saleID),
 											
 										  };
-
-				// Replace null as the paramaters
-				parms = temp;
 
                 // Execute the dataAccess
                 wireTicket = (WireTicketDataSet)DataAccess.ExecuteDataset(Database, CommandType.StoredProcedure, 
                                                                            "GetWireOrderInfo", new WireTicketDataSet(), parms);
             }
-            catch (MercuryException creditException)
+            catch (MercuryException mercuryException)
             {
-                Log.Write(LogLevel.Error, string.Format("Error occurred attempting to load Wire Order Info from Sale ID: {0}", saleID.ToString()), creditException);
-                throw new MercuryException(creditException.ErrorID, creditException);
+                Log.Write(LogLevel.ERROR, string.Format("Error occurred attempting to load Wire Order Info from Sale ID: {0}", saleID.ToString()), mercuryException);
+                throw new MercuryException(mercuryException.ErrorID, mercuryException);
             }
             catch (Exception genericException) 
             {
-                Log.Write(LogLevel.Error, string.Format("Error occurred attempting to load Wire Order Info from Sale ID: {0}", saleID.ToString()), genericException);
+                Log.Write(LogLevel.ERROR, string.Format("Error occurred attempting to load Wire Order Info from Sale ID: {0}", saleID.ToString()), genericException);
                 throw new MercuryException(MercuryErrorCode.Unknown, genericException);
             } 
 
@@ -945,7 +895,7 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 
 			try 
 			{
-				Log.Write(LogLevel.Debug, string.Format("Getting Address with Recipient ID: {0}", recipientID.ToString()));
+				Log.Write(LogLevel.DEBUG, string.Format("Getting Address with Recipient ID: {0}", recipientID.ToString()));
 
 				// Verify ID
 				if (recipientID < 0)
@@ -954,26 +904,22 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 				}
 
 				// Build the param 
-				IDbDataParameter[] parms = null;
-				IDbDataParameter[] temp = { DataAccess.CreateParameter(Database, "@orgID", recipientID),
+				IDbDataParameter[] parms = { DataAccess.CreateParameter(Database, "@orgID", recipientID),
 											DataAccess.CreateParameter(Database, "@orgType", orgType),
 				                        };
-
-				// Replace null as the paramaters
-				parms = temp;
 
 				// Execute the dataAccess
 				address = (AddressDataSet)DataAccess.ExecuteDataset(Database, CommandType.StoredProcedure, "FindAddresses",
 					new AddressDataSet(), parms);
 			}
-			catch (MercuryException creditException)
+			catch (MercuryException mercuryException)
 			{
-				Log.Write(LogLevel.Error, string.Format("Error occurred attempting to load Address from Recipient ID: {0}", recipientID.ToString()), creditException);
-				throw new MercuryException(creditException.ErrorID, creditException);
+				Log.Write(LogLevel.ERROR, string.Format("Error occurred attempting to load Address from Recipient ID: {0}", recipientID.ToString()), mercuryException);
+				throw new MercuryException(mercuryException.ErrorID, mercuryException);
 			}
 			catch (Exception genericException) 
 			{
-				Log.Write(LogLevel.Error, string.Format("Error occurred attempting to load Address from Recipient ID: {0}", recipientID.ToString()), genericException);
+				Log.Write(LogLevel.ERROR, string.Format("Error occurred attempting to load Address from Recipient ID: {0}", recipientID.ToString()), genericException);
 				throw new MercuryException(MercuryErrorCode.Unknown, genericException);
 			} 
 
@@ -992,7 +938,7 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 
 			try 
 			{
-				Log.Write(LogLevel.Debug, string.Format("Getting Phone number with Recipient ID: {0}", recipientID.ToString()));
+				Log.Write(LogLevel.DEBUG, string.Format("Getting Phone number with Recipient ID: {0}", recipientID.ToString()));
 
 				// Verify ID
 				if (recipientID < 0)
@@ -1001,26 +947,22 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 				}
 
 				// Build the param 
-				IDbDataParameter[] parms = null;
-				IDbDataParameter[] temp = { DataAccess.CreateParameter(Database, "@orgID", recipientID),
+				IDbDataParameter[] parms = { DataAccess.CreateParameter(Database, "@orgID", recipientID),
 											DataAccess.CreateParameter(Database, "@orgType", orgType),
 				                        };
-
-				// Replace null as the paramaters
-				parms = temp;
 
 				// Execute the dataAccess
 				phone = (PhoneDataSet)DataAccess.ExecuteDataset(Database, CommandType.StoredProcedure, "FindPhones",
 					new PhoneDataSet(), parms);
 			} 
-			catch (MercuryException creditException)
+			catch (MercuryException mercuryException)
 			{
-				Log.Write(LogLevel.Error, string.Format("Error occurred attempting to load Phone number from Recipient ID: {0}", recipientID.ToString()), creditException);
-				throw new MercuryException(creditException.ErrorID, creditException);
+				Log.Write(LogLevel.ERROR, string.Format("Error occurred attempting to load Phone number from Recipient ID: {0}", recipientID.ToString()), mercuryException);
+				throw new MercuryException(mercuryException.ErrorID, mercuryException);
 			}
 			catch (Exception genericException) 
 			{
-				Log.Write(LogLevel.Error, string.Format("Error occurred attempting to load Phone number from Recipient ID: {0}", recipientID.ToString()), genericException);
+				Log.Write(LogLevel.ERROR, string.Format("Error occurred attempting to load Phone number from Recipient ID: {0}", recipientID.ToString()), genericException);
 				throw new MercuryException(MercuryErrorCode.Unknown, genericException);
 			} 
 
@@ -1038,7 +980,7 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 
 			try 
 			{
-				Log.Write(LogLevel.Debug, string.Format("Getting Phoned in Order with Ticket ID: {0}", ticketID.ToString()));
+				Log.Write(LogLevel.DEBUG, string.Format("Getting Phoned in Order with Ticket ID: {0}", ticketID.ToString()));
 
 				// Verify ID
 				if (ticketID < 0)
@@ -1054,14 +996,14 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 				phonedInOrder = (GetOEPhonedOrderInfoDataSet)DataAccess.ExecuteDataset(Database, CommandType.StoredProcedure, "GetOEPhonedOrderInfo",
 					new GetOEPhonedOrderInfoDataSet(), parms);
 			}
-			catch (MercuryException creditException)
+			catch (MercuryException mercuryException)
 			{
-				Log.Write(LogLevel.Error, string.Format("Error occurred attempting to load Phoned in order from Ticket ID: {0}", ticketID.ToString()), creditException);
-				throw new MercuryException(creditException.ErrorID, creditException);
+				Log.Write(LogLevel.ERROR, string.Format("Error occurred attempting to load Phoned in order from Ticket ID: {0}", ticketID.ToString()), mercuryException);
+				throw new MercuryException(mercuryException.ErrorID, mercuryException);
 			}
 			catch (Exception genericException) 
 			{
-				Log.Write(LogLevel.Error, string.Format("Error occurred attempting to load Phoned in order from Ticket ID: {0}", ticketID.ToString()), genericException);
+				Log.Write(LogLevel.ERROR, string.Format("Error occurred attempting to load Phoned in order from Ticket ID: {0}", ticketID.ToString()), genericException);
 				throw new MercuryException(MercuryErrorCode.Unknown, genericException);
 			} 
 
@@ -1079,7 +1021,7 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 
 			try 
 			{
-				Log.Write(LogLevel.Debug, string.Format("Getting the Sale Change Status Code for Sale ID: {0}", saleID.ToString()));
+				Log.Write(LogLevel.DEBUG, string.Format("Getting the Sale Change Status Code for Sale ID: {0}", saleID.ToString()));
 
 				// Verify ID
 				if (saleID < 0)
@@ -1097,14 +1039,14 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 				// Execute the dataAccess
 				saleChangeStatus = (int)DataAccess.ExecuteScalar(Database, CommandType.StoredProcedure, "SaleChangeStatus", parms);
 			} 
-			catch (MercuryException creditException)
+			catch (MercuryException mercuryException)
 			{
-				Log.Write(LogLevel.Error, string.Format("Error occurred attempting to retrieve Sale Change Status Code for Sale ID: {0}", saleID.ToString()), creditException);
-				throw new MercuryException(creditException.ErrorID, creditException);
+				Log.Write(LogLevel.ERROR, string.Format("Error occurred attempting to retrieve Sale Change Status Code for Sale ID: {0}", saleID.ToString()), mercuryException);
+				throw new MercuryException(mercuryException.ErrorID, mercuryException);
 			}
 			catch (Exception genericException) 
 			{
-				Log.Write(LogLevel.Error, string.Format("Error occurred attempting to retrieve Sale Change Status Code for Sale ID: {0}", saleID.ToString()), genericException);
+				Log.Write(LogLevel.ERROR, string.Format("Error occurred attempting to retrieve Sale Change Status Code for Sale ID: {0}", saleID.ToString()), genericException);
 				throw new MercuryException(MercuryErrorCode.Unknown, genericException);
 			} 
 
@@ -1122,7 +1064,7 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 
 			try 
 			{
-				Log.Write(LogLevel.Debug, string.Format("Getting the Delivery Driver for Ticket ID: {0}", ticketID.ToString()));
+				Log.Write(LogLevel.DEBUG, string.Format("Getting the Delivery Driver for Ticket ID: {0}", ticketID.ToString()));
 
 				// Verify ID
 				if (ticketID < 0)
@@ -1131,26 +1073,22 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 				}
 
 				// Build the parameter list
-				IDbDataParameter[] parms = null;
-				IDbDataParameter[] temp = { DataAccess.CreateParameter(Database, "@ticketID", ticketID),
+				IDbDataParameter[] parms = { DataAccess.CreateParameter(Database, "@ticketID", ticketID),
 											
 										  };
-
-				// Replace null as the paramaters
-				parms = temp;
 
 				// Execute the dataAccess
 				data = (DeliveryDriverDataSet)DataAccess.ExecuteDataset(Database, CommandType.StoredProcedure, 
 					"GetDeliveryDriver", new DeliveryDriverDataSet(), parms);
 			}
-			catch (MercuryException creditException)
+			catch (MercuryException mercuryException)
 			{
-				Log.Write(LogLevel.Error, string.Format("Error occurred attempting to retrieve Delivery Driver for Ticket ID: {0}", ticketID.ToString()), creditException);
-				throw new MercuryException(creditException.ErrorID, creditException);
+				Log.Write(LogLevel.ERROR, string.Format("Error occurred attempting to retrieve Delivery Driver for Ticket ID: {0}", ticketID.ToString()), mercuryException);
+				throw new MercuryException(mercuryException.ErrorID, mercuryException);
 			}
 			catch (Exception genericException) 
 			{
-				Log.Write(LogLevel.Error, string.Format("Error occurred attempting to retrieve Delivery Driver for Ticket ID: {0}", ticketID.ToString()), genericException);
+				Log.Write(LogLevel.ERROR, string.Format("Error occurred attempting to retrieve Delivery Driver for Ticket ID: {0}", ticketID.ToString()), genericException);
 				throw new MercuryException(MercuryErrorCode.Unknown, genericException);
 			} 
 
@@ -1168,7 +1106,7 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 
 			try 
 			{
-				Log.Write(LogLevel.Debug, string.Format("Getting the information for the last POS transaction for Sale ID: {0}", saleID.ToString()));
+				Log.Write(LogLevel.DEBUG, string.Format("Getting the information for the last POS transaction for Sale ID: {0}", saleID.ToString()));
 
 				// Verify ID
 				if (saleID < 0)
@@ -1177,26 +1115,22 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 				}
 
 				// Build the parameter list
-				IDbDataParameter[] parms = null;
-				IDbDataParameter[] temp = { DataAccess.CreateParameter(Database, "@saleID", saleID),
+				IDbDataParameter[] parms = { DataAccess.CreateParameter(Database, "@saleID", saleID),
 											
 										  };
-
-				// Replace null as the paramaters
-				parms = temp;
 
 				// Execute the dataAccess
 				posTransactionDS = (POSTransactionDataSet)DataAccess.ExecuteDataset(Database, CommandType.StoredProcedure, 
 					"POSTransactionForSale", new POSTransactionDataSet(), parms);
 			} 
-			catch (MercuryException creditException)
+			catch (MercuryException mercuryException)
 			{
-				Log.Write(LogLevel.Error, string.Format("Error occurred attempting to retrieve information for the last POS transaction for Sale ID: {0}", saleID.ToString()), creditException);
-				throw new MercuryException(creditException.ErrorID, creditException);
+				Log.Write(LogLevel.ERROR, string.Format("Error occurred attempting to retrieve information for the last POS transaction for Sale ID: {0}", saleID.ToString()), mercuryException);
+				throw new MercuryException(mercuryException.ErrorID, mercuryException);
 			}
 			catch (Exception genericException) 
 			{
-				Log.Write(LogLevel.Error, string.Format("Error occurred attempting to retrieve information for the last POS transaction for Sale ID: {0}", saleID.ToString()), genericException);
+				Log.Write(LogLevel.ERROR, string.Format("Error occurred attempting to retrieve information for the last POS transaction for Sale ID: {0}", saleID.ToString()), genericException);
 				throw new MercuryException(MercuryErrorCode.Unknown, genericException);
 			} 
 
@@ -1214,7 +1148,7 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 
 			try 
 			{
-				Log.Write(LogLevel.Debug, string.Format("Getting the information for Standing Order ID: {0}", standingOrderID.ToString()));
+				Log.Write(LogLevel.DEBUG, string.Format("Getting the information for Standing Order ID: {0}", standingOrderID.ToString()));
 
 				// Verify ID
 				if (standingOrderID < 0)
@@ -1223,26 +1157,22 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 				}
 
 				// Build the parameter list
-				IDbDataParameter[] parms = null;
-				IDbDataParameter[] temp = { DataAccess.CreateParameter(Database, "@standingOrderID", standingOrderID),
+				IDbDataParameter[] parms = { DataAccess.CreateParameter(Database, "@standingOrderID", standingOrderID),
 											
 										  };
-
-				// Replace null as the paramaters
-				parms = temp;
 
 				// Execute the dataAccess
 				standingOrderDS = (StandingOrderDataSet)DataAccess.ExecuteDataset(Database, CommandType.StoredProcedure, 
 					"StandingOrderGetOrderTemplate", new StandingOrderDataSet(), parms);
 			} 
-			catch (MercuryException creditException)
+			catch (MercuryException mercuryException)
 			{
-				Log.Write(LogLevel.Error, string.Format("Error occurred attempting to retrieve information for Standing Order ID: {0}", standingOrderID.ToString()), creditException);
-				throw new MercuryException(creditException.ErrorID, creditException);
+				Log.Write(LogLevel.ERROR, string.Format("Error occurred attempting to retrieve information for Standing Order ID: {0}", standingOrderID.ToString()), mercuryException);
+				throw new MercuryException(mercuryException.ErrorID, mercuryException);
 			}
 			catch (Exception genericException) 
 			{
-				Log.Write(LogLevel.Error, string.Format("Error occurred attempting to retrieve information for Standing Order ID: {0}", standingOrderID.ToString()), genericException);
+				Log.Write(LogLevel.ERROR, string.Format("Error occurred attempting to retrieve information for Standing Order ID: {0}", standingOrderID.ToString()), genericException);
 				throw new MercuryException(MercuryErrorCode.Unknown, genericException);
 			} 
 
@@ -1260,7 +1190,7 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 
 			try 
 			{
-				Log.Write(LogLevel.Debug, string.Format("Getting the Country and State/Prov info for Member Code: {0}", memberCode));
+				Log.Write(LogLevel.DEBUG, string.Format("Getting the Country and State/Prov info for Member Code: {0}", memberCode));
 
 				// Verify ID
 				if (memberCode == string.Empty)
@@ -1269,26 +1199,22 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 				}
 
 				// Build the parameter list
-				IDbDataParameter[] parms = null;
-				IDbDataParameter[] temp = { DataAccess.CreateParameter(Database, "@memberCode", memberCode),
+				IDbDataParameter[] parms = { DataAccess.CreateParameter(Database, "@memberCode", memberCode),
 											
 										  };
-
-				// Replace null as the paramaters
-				parms = temp;
 
 				// Execute the dataAccess
 				outOfCountryAndStateProvDS = (OutOfCountryAndStateProvDataSet)DataAccess.ExecuteDataset(Database, CommandType.StoredProcedure, 
 					"GetOutOfCountryAndStateProv", new OutOfCountryAndStateProvDataSet(), parms);
 			} 
-			catch (MercuryException creditException)
+			catch (MercuryException mercuryException)
 			{
-				Log.Write(LogLevel.Error, string.Format("Error occurred attempting to retrieve the Country and State/Prov info for Member Code: {0}", memberCode), creditException);
-				throw new MercuryException(creditException.ErrorID, creditException);
+				Log.Write(LogLevel.ERROR, string.Format("Error occurred attempting to retrieve the Country and State/Prov info for Member Code: {0}", memberCode), mercuryException);
+				throw new MercuryException(mercuryException.ErrorID, mercuryException);
 			}
 			catch (Exception genericException) 
 			{
-				Log.Write(LogLevel.Error, string.Format("Error occurred attempting to retrieve the Country and State/Prov info for Member Code: {0}", memberCode), genericException);
+				Log.Write(LogLevel.ERROR, string.Format("Error occurred attempting to retrieve the Country and State/Prov info for Member Code: {0}", memberCode), genericException);
 				throw new MercuryException(MercuryErrorCode.Unknown, genericException);
 			} 
 
@@ -1307,7 +1233,7 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 
 			try 
 			{
-				Log.Write(LogLevel.Debug, string.Format("Getting the Product Code based on Product ID: {0} and Wire Abbrev: {1}", prodID.ToString(), wireAbbr));
+				Log.Write(LogLevel.DEBUG, string.Format("Getting the Product Code based on Product ID: {0} and Wire Abbrev: {1}", prodID.ToString(), wireAbbr));
 				
 				// Verify ID
 				if (wireAbbr == string.Empty)
@@ -1322,26 +1248,22 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 				}
 
 				// Build the parameter list
-				IDbDataParameter[] parms = null;
-				IDbDataParameter[] temp = { DataAccess.CreateParameter(Database, "@prodID", prodID),
+				IDbDataParameter[] parms = { DataAccess.CreateParameter(Database, "@prodID", prodID),
 											DataAccess.CreateParameter(Database, "@wireAbbr", wireAbbr),
 										  };
-
-				// Replace null as the paramaters
-				parms = temp;
 
 				// Execute the dataAccess
 				prodCodeByIDAndWireTypeDS = (ProdCodeByIDAndWireTypeDataSet)DataAccess.ExecuteDataset(Database, 
 					CommandType.StoredProcedure, "FindProdCodeByIDAndWireType", new ProdCodeByIDAndWireTypeDataSet(), parms);
 			} 
-			catch (MercuryException creditException)
+			catch (MercuryException mercuryException)
 			{
-				Log.Write(LogLevel.Error, string.Format("Error occurred attempting to retrieve the Product Code based on Product ID: {0} and Wire Abbrev: {1}", prodID.ToString(), wireAbbr), creditException);
-				throw new MercuryException(creditException.ErrorID, creditException);
+				Log.Write(LogLevel.ERROR, string.Format("Error occurred attempting to retrieve the Product Code based on Product ID: {0} and Wire Abbrev: {1}", prodID.ToString(), wireAbbr), mercuryException);
+				throw new MercuryException(mercuryException.ErrorID, mercuryException);
 			}
 			catch (Exception genericException) 
 			{
-				Log.Write(LogLevel.Error, string.Format("Error occurred attempting to retrieve the Product Code based on Product ID: {0} and Wire Abbrev: {1}", prodID.ToString(), wireAbbr), genericException);
+				Log.Write(LogLevel.ERROR, string.Format("Error occurred attempting to retrieve the Product Code based on Product ID: {0} and Wire Abbrev: {1}", prodID.ToString(), wireAbbr), genericException);
 				throw new MercuryException(MercuryErrorCode.Unknown, genericException);
 			} 
 
@@ -1359,7 +1281,7 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 
 			try 
 			{
-				Log.Write(LogLevel.Info, string.Format("Getting Credit card payment from ID: {0}", id));
+				Log.Write(LogLevel.INFO, string.Format("Getting Credit card payment from ID: {0}", id));
 
 				// Verify ID
 				if (id < 0)
@@ -1368,26 +1290,22 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 				}
 
 				// Build the parameter list
-				IDbDataParameter[] parms = null;
-				IDbDataParameter[] temp = { DataAccess.CreateParameter(Database, "@id", id),
+				IDbDataParameter[] parms = { DataAccess.CreateParameter(Database, "@id", id),
 											
 										  };
-
-				// Replace null as the paramaters
-				parms = temp;
 
 				// Execute the dataAccess
 				ccPaymentDS = (CreditCardPaymentDataSet)DataAccess.ExecuteDataset(Database, 
 					CommandType.StoredProcedure, "GetCreditCardPaymentFromID", new CreditCardPaymentDataSet(), parms);
 			}
-			catch (MercuryException creditException)
+			catch (MercuryException mercuryException)
 			{
-				Log.Write(LogLevel.Error, string.Format("Error getting Credit card payment from ID: {0}", id), creditException);
-				throw new MercuryException(creditException.ErrorID, creditException);
+				Log.Write(LogLevel.ERROR, string.Format("Error getting Credit card payment from ID: {0}", id), mercuryException);
+				throw new MercuryException(mercuryException.ErrorID, mercuryException);
 			}
 			catch (Exception genericException) 
 			{
-				Log.Write(LogLevel.Error, string.Format("Error getting Credit card payment from ID: {0}", id), genericException);
+				Log.Write(LogLevel.ERROR, string.Format("Error getting Credit card payment from ID: {0}", id), genericException);
 				throw new MercuryException(MercuryErrorCode.Unknown, genericException);
 			} 
 
