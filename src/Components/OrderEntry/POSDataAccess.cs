@@ -31,8 +31,8 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 			{
 				base.Log.Write(LogLevel.ERROR,
 							   "Error occurred attempting to load POS Terminal List.",
-							   (Exception)mEx);
-				throw new MercuryException((MercuryErrorCode)mEx.ErrorID, (Exception)mEx);				
+							   mEx);
+				throw new MercuryException((MercuryErrorCode)mEx.ErrorID, mEx);				
 			}
 			catch(Exception fatalEx)
 			{
@@ -69,7 +69,6 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 					throw new Exception(@"Invalid POS Transaction Type. (Less than or equal to zero or greater than 10).");
 				}
 
-				parms = null;
 				byte[] pwEncrypt = Convert.FromBase64String(empPassword);
 				parms = new System.Data.IDbDataParameter[] {DataAccess.CreateParameter(base.Database, "@EmpID", empID), 
 															DataAccess.CreateParameter(base.Database, "@empLogName", empLogin),
@@ -84,8 +83,8 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 							   string.Format("Error occurred getting Authorization for user: {0} for transaction type: {1}",
 							                 empID.ToString(),
 							                 posTransactionTypID.ToString()),
-							   (Exception)mEx);
-				throw new MercuryException((MercuryErrorCode)mEx.ErrorID, (Exception)mEx);
+							   mEx);
+				throw new MercuryException((MercuryErrorCode)mEx.ErrorID, mEx);
 			}
 			catch (Exception fatalEx)
 			{
@@ -119,7 +118,6 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 					throw new Exception(@"Invalid Nic Address - The value is empty.");
 				}
 
-				parms = null;
 				parms = new System.Data.IDbDataParameter[] {DataAccess.CreateParameter(base.Database, "@sHostName", hostName), 
 															DataAccess.CreateParameter(base.Database, "@sNICAddress", nicAddress)};
 
@@ -135,8 +133,8 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 							   string.Format("Error occurred attempting to load POS Terminal Information for host: {0} for nic address: {1}",
 							                 hostName,
 							                 nicAddress),
-							   (Exception)mEx);
-				throw new MercuryException((MercuryErrorCode)mEx.ErrorID, (Exception)mEx);
+							   mEx);
+				throw new MercuryException((MercuryErrorCode)mEx.ErrorID, mEx);
 			}
 			catch (Exception fatalEx)
 			{
@@ -164,7 +162,6 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 					throw new Exception("Invalid POS Terminal ID. (POS Terminal ID is less than or equal to zero.");
 				}
 
-				parms = null;
 				parms = new System.Data.IDbDataParameter[] {DataAccess.CreateParameter(base.Database, "@terminalID", posTerminalID)};
 
 				return  (decimal)DataAccess.ExecuteScalar(base.Database, CommandType.StoredProcedure, "POSPriorOpeningBalanceAmt", parms);
@@ -174,8 +171,8 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 				base.Log.Write(LogLevel.ERROR,
 					           string.Format("Error occurred attempting to load Prior Opening Balance Amt for Terminal ID: {0}",
 					                         posTerminalID.ToString()),
-					           (Exception)mEx);
-				throw new MercuryException((MercuryErrorCode)mEx.ErrorID, (Exception)mEx);
+					           mEx);
+				throw new MercuryException((MercuryErrorCode)mEx.ErrorID, mEx);
 			}
 			catch (Exception fatalEx)
 			{
@@ -203,7 +200,6 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 					throw new Exception("Invalid Store ID. (Store ID is less than or equal to zero).");
 				}
 
-				parms = null;
 				parms = new System.Data.IDbDataParameter[] {DataAccess.CreateParameter(base.Database, "@date", saleDate),
 															DataAccess.CreateParameter(base.Database, "@storeID", storeID)};
 
@@ -219,8 +215,8 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 				               string.Format("Error occurred attempting to load POS Manual Entry for store ID: {0}, sale date: {1}",
 				                             storeID.ToString(),
 									         saleDate.ToString()),
-					           (Exception)mEx);
-				throw new MercuryException((MercuryErrorCode)mEx.ErrorID, (Exception)mEx);
+					           mEx);
+				throw new MercuryException((MercuryErrorCode)mEx.ErrorID, mEx);
 			}
 			catch (Exception fatalEx)
 			{
@@ -255,7 +251,6 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 					throw new Exception("Invalid Parameters. (Session ID is zero and Dates are Minimum values)");
 				}
 
-				parms = null;
 				parms = new System.Data.IDbDataParameter[] {DataAccess.CreateParameter(base.Database, "@nSessionID", sessionID),
 															DataAccess.CreateParameter(base.Database, "@DateFrom", dateFrom),
 															DataAccess.CreateParameter(base.Database, "@DateTo", dateTo)};
@@ -273,8 +268,8 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 							                 sessionID.ToString(),
 				                             dateFrom.ToString(),
 							                 dateTo.ToString()),
-					           (Exception)mEx);
-				throw new MercuryException((MercuryErrorCode)mEx.ErrorID, (Exception)mEx);
+					           mEx);
+				throw new MercuryException((MercuryErrorCode)mEx.ErrorID, mEx);
 			}
 			catch (Exception fatalEx)
 			{
@@ -301,7 +296,6 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 					throw new Exception("Invalid Session ID. (less than or equal to zero)");
 				}
 
-				parms = null;
 				parms = new System.Data.IDbDataParameter[] {DataAccess.CreateParameter(base.Database, "@nSessionID", sessionID)};
 				
 				return ((POSSessionDetailDataSet)(DataAccess.ExecuteDataset(base.Database,
@@ -314,8 +308,8 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 			{
 				base.Log.Write(LogLevel.ERROR,
 					           string.Format("Error occurred attempting to load POS Session Detail for session: {0}", sessionID.ToString()),
-					           (Exception)mEx);
-				throw new MercuryException((MercuryErrorCode)mEx.ErrorID, (Exception)mEx);
+					           mEx);
+				throw new MercuryException((MercuryErrorCode)mEx.ErrorID, mEx);
 			}
 			catch (Exception fatalEx)
 			{
@@ -343,7 +337,6 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 					throw new Exception("Invalid Transaction ID, Sale ID and Session ID. (all are zero)");
 				}
 
-				parms = null;
 				parms = new System.Data.IDbDataParameter[] {DataAccess.CreateParameter(base.Database, "@nTransActionID", transactionID),
 															DataAccess.CreateParameter(base.Database, "@nSaleID", saleID),
 															DataAccess.CreateParameter(base.Database, "@nSessionID", sessionID)};
@@ -361,8 +354,8 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 									         transactionID.ToString(),
 					                         saleID.ToString(),
 					                         sessionID.ToString()),
-					           (Exception)mEx);
-				throw new MercuryException((MercuryErrorCode)mEx.ErrorID, (Exception)mEx);
+					           mEx);
+				throw new MercuryException((MercuryErrorCode)mEx.ErrorID, mEx);
 			}
 			catch (Exception fatalEx)
 			{
@@ -392,7 +385,6 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 					throw new Exception("Invalid Transaction ID and Session ID. (Both are Less than or equal to zero)");
 				}
 
-				parms = null;
 				parms = new System.Data.IDbDataParameter[] {DataAccess.CreateParameter(base.Database, "@nTransActionID", transactionID),
 															DataAccess.CreateParameter(base.Database, "@nSessionID", sessionID)};
 
@@ -408,8 +400,8 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 					           string.Format("Error occured attempting to load End of day Employee Info for Transaction: {0}, session: {1}",
 					                         transactionID.ToString(),
 					                         sessionID.ToString()),
-					           (Exception)mEx);
-				throw new MercuryException((MercuryErrorCode)mEx.ErrorID, (Exception)mEx);
+					           mEx);
+				throw new MercuryException((MercuryErrorCode)mEx.ErrorID, mEx);
 			}
 			catch (Exception fatalEx)
 			{
@@ -438,17 +430,14 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 					throw new Exception("Invalid Transaction ID and Session ID. (Both are Less than or equal to zero)");
 				}
 
-				parms = null;
 				parms = new System.Data.IDbDataParameter[] {DataAccess.CreateParameter(base.Database, "@nTransActionID", transactionID),
 															DataAccess.CreateParameter(base.Database, "@nSessionID", sessionID)};
 				
-				EndOfDayHourlyInfoDataSet retVal = null;
-				retVal = ((EndOfDayHourlyInfoDataSet)(DataAccess.ExecuteDataset(base.Database,
+				return ((EndOfDayHourlyInfoDataSet)(DataAccess.ExecuteDataset(base.Database,
 																		  		CommandType.StoredProcedure,
 																		  		"GetEndOfDayHourlyInfo",
 																		  		new EndOfDayHourlyInfoDataSet(),
 																		  		parms)));
-				return retVal;
 			}
 			catch (MercuryException mEx)
 			{
@@ -456,8 +445,8 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 					           string.Format("Error occured attempting to load End of day Hourly Info for Transaction: {0}, session: {1}",
 					                         transactionID.ToString(),
 					                         sessionID.ToString()),
-					           (Exception)mEx);
-				throw new MercuryException((MercuryErrorCode)mEx.ErrorID, (Exception)mEx);
+					           mEx);
+				throw new MercuryException((MercuryErrorCode)mEx.ErrorID, mEx);
 			}
 			catch (Exception fatalEx)
 			{
@@ -486,7 +475,6 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 					throw new Exception("Invalid Transaction ID and Session ID. (Both are Less than or equal to zero)");
 				}
 
-				parms = null;
 				parms = new System.Data.IDbDataParameter[] {DataAccess.CreateParameter(base.Database, "@nTransActionID", transactionID),
 															DataAccess.CreateParameter(base.Database, "@nSessionID", sessionID)};
 
@@ -502,8 +490,8 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 					           string.Format("Error occured attempting to load End of day Count Info for Transaction: {0}, session: {1}",
 					                         transactionID.ToString(),
 					           				 sessionID.ToString()),
-					           (Exception)mEx);
-				throw new MercuryException((MercuryErrorCode)mEx.ErrorID, (Exception)mEx);
+					           mEx);
+				throw new MercuryException((MercuryErrorCode)mEx.ErrorID, mEx);
 			}
 			catch (Exception fatalEx)
 			{
@@ -530,7 +518,6 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 					throw new Exception("Invalid Session ID. (Less than or equal to zero)");
 				}
 
-				parms = null;
 				parms = new System.Data.IDbDataParameter[] {DataAccess.CreateParameter(base.Database, "@nSessionID", sessionID)};
 
 				return ((OpenDrawerDataDataSet)(DataAccess.ExecuteDataset(base.Database,
@@ -543,8 +530,8 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 			{
 				base.Log.Write(LogLevel.ERROR,
 					           string.Format("Error occured attempting to get open Drawer data for Session ID: {0}", sessionID),
-					           (Exception)mEx);
-				throw new MercuryException((MercuryErrorCode)mEx.ErrorID, (Exception)mEx);
+					           mEx);
+				throw new MercuryException((MercuryErrorCode)mEx.ErrorID, mEx);
 			}
 			catch (Exception fatalEx)
 			{

@@ -33,7 +33,7 @@ namespace CALBETEC.Mercury.Components.OrderEntry
                     }
         
                 // check required params
-                if(deliveryDate != null && (deliveryDate == DateTime.MinValue || deliveryDate == DateTime.MinValue))
+                if(deliveryDate != null && deliveryDate == DateTime.MinValue)
                 {
                     throw new Exception("Invalid Parameters. (Dates are Minimum values)");
                 }
@@ -87,7 +87,7 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 			}
 			
 			// check required params
-			if(deliveryDate != null && (deliveryDate == DateTime.MinValue || deliveryDate == DateTime.MinValue))
+			if(deliveryDate != null && deliveryDate == DateTime.MinValue)
 			{
 				throw new Exception("Invalid Parameters. (Dates are Minimum values)");
 			}
