@@ -111,7 +111,7 @@ namespace CALBETEC.Mercury.Components.OrderEntry
                 SaleDataSet.SaleRow saleRow = (SaleDataSet.SaleRow)sale.Sale.Rows[0];
                 // Process SaleData
 
-                saleID = SaveSale((SaleDataSet.SaleRow)sale.Sale.Rows[0], ref tickets, trans);
+                saleID = SaveSale(saleRow, ref tickets, trans);
 
                 if (saleID > 0)
                 {
@@ -141,7 +141,7 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 
                 SaveMarketingAnswers(marketingAnswers);
                
-                Log.Write(LogLevel.DEBUG, string.Format("Commiting Sale transaction for SaleID: {0}", saleID), new object[]{});
+                Log.Write(LogLevel.DEBUG, string.Format("Commiting Sale transaction for SaleID: {0}", saleID));
 
                 trans.Commit();
                 updateTransaction = false;
@@ -154,22 +154,22 @@ namespace CALBETEC.Mercury.Components.OrderEntry
                         //Execute the POSAdjustHouseAmt stored procedure.  This SP checks the origHouseAmt against the house account total for this sale
                         //and creates negative PayXXX records if necessary.  We are not concerned if we have problems here since the
                         //results don't actually matter.
-                        Log.Write(LogLevel.DEBUG, "Start Stored Procedure: POSAdjustHouseAmt", new object[]{});
+                        Log.Write(LogLevel.DEBUG, "Start Stored Procedure: POSAdjustHouseAmt");
                         parms = new IDbDataParameter[2];
                         parms[0] = DataAccess.CreateParameter(Database, "@saleID", saleID);
                         parms[1] = DataAccess.CreateParameter(Database, "@origHouseAmt", _origHouseAmt);
                        
                         posTransID = (int)DataAccess.ExecuteScalar(Database, CommandType.StoredProcedure,"POSAdjustHouseAmt", parms);
         
-                        Log.Write(LogLevel.DEBUG, "End Stored Procedure: POSAdjustHouseAmt", new object[]{});
+                        Log.Write(LogLevel.DEBUG, "End Stored Procedure: POSAdjustHouseAmt");
                     }
                     catch(MercuryException me)
                     {
-                        Log.Write(LogLevel.WARN, string.Format("Not executing POSAdjustHouseAmt: {0}", me.Message),new object[]{});
+                        Log.Write(LogLevel.WARN, string.Format("Not executing POSAdjustHouseAmt: {0}", me.Message));
                     }
                     catch(Exception e)
                     {
-                        Log.Write(LogLevel.WARN, string.Format("Not executing POSAdjustHouseAmt: {0}", e.Message),new object[]{});
+                        Log.Write(LogLevel.WARN, string.Format("Not executing POSAdjustHouseAmt: {0}", e.Message));
                     }                     
                 }
 				
@@ -178,11 +178,11 @@ namespace CALBETEC.Mercury.Components.OrderEntry
                 {
                     if(Validation.GetPaymentChangeStatus(_saleChangeStatusCode, PAYMENT_TYP_CREDIT))
                     {
-                        Log.Write(LogLevel.DEBUG, "Start Stored Procedure: DeleteCCAuthForPayments", new object[]{});
+                        Log.Write(LogLevel.DEBUG, "Start Stored Procedure: DeleteCCAuthForPayments");
                         parms = new IDbDataParameter[1];
                         parms[0] = DataAccess.CreateParameter(Database,"@saleID", saleID) ;
                         DataAccess.ExecuteScalar(Database, CommandType.StoredProcedure, "DeleteCCAuthForPayments", parms);
-                        Log.Write(LogLevel.DEBUG, "End Stored Procedure: DeleteCCAutForPayments", new object[]{});
+                        Log.Write(LogLevel.DEBUG, "End Stored Procedure: DeleteCCAutForPayments");
                     }
                 }
                 
@@ -201,11 +201,11 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 					isCompleteSaleCalled = CloseSale(saleID, _saleTypID,posTransID);
 					if (isCompleteSaleCalled) // successful:
 					{
-				        Log.Write(LogLevel.DEBUG, "Start Stored Procedure: CheckForPendingGiftCards", new object[]{});
+				        Log.Write(LogLevel.DEBUG, "Start Stored Procedure: CheckForPendingGiftCards");
 						parms = new IDbDataParameter[1];
 						parms[0] = DataAccess.CreateParameter(Database,"@saleID", saleID) ;
 						int pendingGc = (int)DataAccess.ExecuteScalar(Database, CommandType.StoredProcedure, "CheckForPendingGiftCards", parms);
-						Log.Write(LogLevel.DEBUG, "End Stored Procedure: CheckForPendingGiftCards", new object[]{});
+						Log.Write(LogLevel.DEBUG, "End Stored Procedure: CheckForPendingGiftCards");
 
 						if (pendingGc > 0) 
 						{
@@ -222,7 +222,7 @@ namespace CALBETEC.Mercury.Components.OrderEntry
                 // Payment sale types are not completed here
                 if (isCompleteSaleCalled && !_isCreditCardProcessingRequired && !_isDebitCardProcessingRequired && !isCCPending && _saleTypID != SALE_TYPE_PAYMENT && _saleTypID!=SALE_TYPE_POS_PAYMENT)
                 {
-                    isCompleteSaleCalled = CompleteSale((SaleDataSet.SaleRow)sale.Sale.Rows[0],
+                    isCompleteSaleCalled = CompleteSale(saleRow,
 													    tickets, wireOutInfo, recipient, payments, ref saveSaleResponse);
                 }
                 else
@@ -231,11 +231,11 @@ namespace CALBETEC.Mercury.Components.OrderEntry
                 }
 
 				
-				Log.Write(LogLevel.DEBUG, "Start Stored Procedure: SetRequiresAttentionForSale", new object[]{});
+				Log.Write(LogLevel.DEBUG, "Start Stored Procedure: SetRequiresAttentionForSale");
 				IDbDataParameter[] parms2 = new IDbDataParameter[1];
-				parms2[0] = DataAccess.CreateParameter(Database,"@saleID", ((SaleDataSet.SaleRow)sale.Sale.Rows[0]).ID) ;
+				parms2[0] = DataAccess.CreateParameter(Database,"@saleID", saleRow.ID) ;
 				DataAccess.ExecuteScalar(Database, CommandType.StoredProcedure, "SetRequiresAttentionForSale", parms2);
-				Log.Write(LogLevel.DEBUG, "End Stored Procedure: SetRequiresAttentionForSale", new object[]{});
+				Log.Write(LogLevel.DEBUG, "End Stored Procedure: SetRequiresAttentionForSale");
             }
 
             catch(MercuryException e)
@@ -265,7 +265,7 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 
         public int GetNewID(string tableName)
         {
-            Log.Write(LogLevel.DEBUG, "Calling GetNewID", new object[]{} );
+            Log.Write(LogLevel.DEBUG, "Calling GetNewID");
 
             int retID = -1;
             try
@@ -283,7 +283,7 @@ namespace CALBETEC.Mercury.Components.OrderEntry
             {
                 Log.Write(LogLevel.ERROR, string.Format("Error occurred attempting to Get a new id for table: {0}", tableName), e);
             }
-            Log.Write(LogLevel.DEBUG, string.Format("Call to GetNewID finished, returning ID: {0} for table: {1}", retID.ToString(), tableName ), new object[]{} );
+            Log.Write(LogLevel.DEBUG, string.Format("Call to GetNewID finished, returning ID: {0} for table: {1}", retID.ToString(), tableName ));
 
             return retID;
         }
@@ -296,7 +296,7 @@ namespace CALBETEC.Mercury.Components.OrderEntry
             {
                 Log.Write(LogLevel.DEBUG,
                     string.Format("Canceling Sale for sale: {0}, posInd: {1}, session: {2}, terminal: {3}",
-                    saleID.ToString(), posInd.ToString(), sessionID.ToString(), terminalID.ToString()), new object[]{});
+                    saleID.ToString(), posInd.ToString(), sessionID.ToString(), terminalID.ToString()));
 
                 if(saleID <= 0)
                 {
@@ -307,24 +307,24 @@ namespace CALBETEC.Mercury.Components.OrderEntry
                 IDbDataParameter[] parms1 = null;
 
                 //Execute the SaleChangeStatus stored procedure.  This SP checks the saleId to determine if the sale is cancelable, culminating into a status code
-                Log.Write(LogLevel.DEBUG, "Start Stored Procedure: SaleChangeStatus", new object[]{});
+                Log.Write(LogLevel.DEBUG, "Start Stored Procedure: SaleChangeStatus");
                 parms1 = new IDbDataParameter[4];
                 parms1[0] = DataAccess.CreateParameter(Database, "@saleID", saleID);
                 parms1[1] = DataAccess.CreateParameter(Database, "@posInd", posInd);
                 parms1[2] = DataAccess.CreateParameter(Database, "@posTerminalID", terminalID);
                 parms1[3] = DataAccess.CreateParameter(Database, "@posSessionID", sessionID);
                 scalar = (int)DataAccess.ExecuteScalar(Database, CommandType.StoredProcedure, "SaleChangeStatus", parms1);
-                Log.Write(LogLevel.DEBUG, "End Stored Procedure: SaleChangeStatus", new object[]{});
+                Log.Write(LogLevel.DEBUG, "End Stored Procedure: SaleChangeStatus");
 
                 if(Validation.GetSaleCancelStatus(scalar))
                 {
                     IDbDataParameter[] parms2 = null;
-                    Log.Write(LogLevel.DEBUG, "Start Stored Procedure: CancelSale", new object[]{});
+                    Log.Write(LogLevel.DEBUG, "Start Stored Procedure: CancelSale");
                     parms2 = new IDbDataParameter[2];
                     parms2[0] = DataAccess.CreateParameter(Database, "@saleID", saleID);
                     parms2[1] = DataAccess.CreateParameter(Database, "@deleteRecMsg", deleteRecMsg);
                     DataAccess.ExecuteScalar(Database, CommandType.StoredProcedure, "CancelSale", parms2);
-                    Log.Write(LogLevel.DEBUG, "End Stored Procedure: CancelSale", new object[]{});
+                    Log.Write(LogLevel.DEBUG, "End Stored Procedure: CancelSale");
 
                     
                     // nudge the CommPool2
@@ -339,7 +339,7 @@ namespace CALBETEC.Mercury.Components.OrderEntry
                 else
                 {
                     Log.Write(LogLevel.INFO, string.Format("Unable to cancel Sale {0}, Sale Change Status Code {1} does not allow cancel.",
-                        saleID.ToString(), _saleChangeStatusCode.ToString()), new object[]{});
+                        saleID.ToString(), _saleChangeStatusCode.ToString()));
                     IsCanceled = false;
                 }
             }
@@ -368,7 +368,7 @@ namespace CALBETEC.Mercury.Components.OrderEntry
             bool updateSucceeded = true;
             try
             {
-                Log.Write(LogLevel.DEBUG, string.Format("Reversing Credit Cards for Sale : {0}", saleID.ToString()), new object[]{});
+                Log.Write(LogLevel.DEBUG, string.Format("Reversing Credit Cards for Sale : {0}", saleID.ToString()));
 
                 if(saleID <= 0)
                 {
@@ -376,24 +376,24 @@ namespace CALBETEC.Mercury.Components.OrderEntry
                 }
                 IDbDataParameter[] parms = null;
 
-                Log.Write(LogLevel.DEBUG, "Start Stored Procedure: ReverseSaleCCAuth", new object[]{});
+                Log.Write(LogLevel.DEBUG, "Start Stored Procedure: ReverseSaleCCAuth");
                 parms = new IDbDataParameter[1];
                 parms[0] = DataAccess.CreateParameter(Database,"@saleID", saleID) ;
                 DataAccess.ExecuteScalar(Database, CommandType.StoredProcedure, "ReverseSaleCCAuth", parms);
-                Log.Write(LogLevel.DEBUG, "End Stored Procedure: ReverseSaleCCAuth", new object[]{});
+                Log.Write(LogLevel.DEBUG, "End Stored Procedure: ReverseSaleCCAuth");
 
-                Log.Write(LogLevel.DEBUG, "Start Stored Procedure: UpdateSaleStatus", new object[]{});
+                Log.Write(LogLevel.DEBUG, "Start Stored Procedure: UpdateSaleStatus");
                 parms = new IDbDataParameter[2];
                 parms[0] = DataAccess.CreateParameter(Database,"@saleID", saleID) ;
-                parms[1] = DataAccess.CreateParameter(Database,"@saleStatusID", 0);
+                parms[1] = DataAccess.CreateParameter(Database,"@saleStatusID", SALE_STATUS_INCOMPLETE);
                 DataAccess.ExecuteScalar(Database, CommandType.StoredProcedure, "UpdateSaleStatus", parms);
-                Log.Write(LogLevel.DEBUG, "End Stored Procedure: UpdateSaleStatus", new object[]{});
+                Log.Write(LogLevel.DEBUG, "End Stored Procedure: UpdateSaleStatus");
 
-                Log.Write(LogLevel.DEBUG, "Start Stored Procedure: SetRequiresAttentionForSale", new object[]{});
+                Log.Write(LogLevel.DEBUG, "Start Stored Procedure: SetRequiresAttentionForSale");
                 parms = new IDbDataParameter[1];
                 parms[0] = DataAccess.CreateParameter(Database,"@saleID", saleID) ;
                 DataAccess.ExecuteScalar(Database, CommandType.StoredProcedure, "SetRequiresAttentionForSale", parms);
-                Log.Write(LogLevel.DEBUG, "End Stored Procedure: SetRequiresAttentionForSale", new object[]{});
+                Log.Write(LogLevel.DEBUG, "End Stored Procedure: SetRequiresAttentionForSale");
               
                 
                 // nudge the CommPool2
@@ -423,7 +423,7 @@ namespace CALBETEC.Mercury.Components.OrderEntry
             GiftCardsDataset dataSet = null;
             try
             {
-                Log.Write(LogLevel.DEBUG, string.Format("Getting Unprocessedd Gift Cards for Sale : {0}", saleID.ToString()), new object[]{});
+                Log.Write(LogLevel.DEBUG, string.Format("Getting Unprocessedd Gift Cards for Sale : {0}", saleID.ToString()));
 
                 if(saleID <= 0)
                 {
@@ -431,7 +431,7 @@ namespace CALBETEC.Mercury.Components.OrderEntry
                 }
                 IDbDataParameter[] parms = null;
 
-                Log.Write(LogLevel.DEBUG, "Start Stored Procedure: GetGiftCardInfo", new object[]{});
+                Log.Write(LogLevel.DEBUG, "Start Stored Procedure: GetGiftCardInfo");
                 parms = new IDbDataParameter[1];
                 parms[0] = DataAccess.CreateParameter(Database,"@saleID", saleID) ;
                 dataSet = (GiftCardsDataset)DataAccess.ExecuteDataset( 
@@ -441,7 +441,7 @@ namespace CALBETEC.Mercury.Components.OrderEntry
                                                      new GiftCardsDataset(),
                                                      parms);
 				
-                Log.Write(LogLevel.DEBUG, "End Stored Procedure: GetGiftCardInfo", new object[]{});
+                Log.Write(LogLevel.DEBUG, "End Stored Procedure: GetGiftCardInfo");
             }
             catch(MercuryException e)
             {
@@ -467,14 +467,14 @@ namespace CALBETEC.Mercury.Components.OrderEntry
                 foreach(int id in ticketIDs)
                 {
                     ticketID = id;
-                    Log.Write(LogLevel.INFO, string.Format("Deleting ticketID {0}", ticketID), new object[]{});
+                    Log.Write(LogLevel.INFO, string.Format("Deleting ticketID {0}", ticketID));
 
                     IDbDataParameter[] parms1 = null;
-                    Log.Write(LogLevel.DEBUG, "Start Stored Procedure: DeleteTicket", new object[]{});
+                    Log.Write(LogLevel.DEBUG, "Start Stored Procedure: DeleteTicket");
                     parms1 = new IDbDataParameter[1];
                     parms1[0] = DataAccess.CreateParameter(Database,"@ticketID", ticketID) ;
                     scalar += (int)DataAccess.ExecuteScalar(Database, CommandType.StoredProcedure, "DeleteTicket", parms1);
-                    Log.Write(LogLevel.DEBUG, "End Stored Procedure: DeleteTicket", new object[]{});
+                    Log.Write(LogLevel.DEBUG, "End Stored Procedure: DeleteTicket");
                 }
 
                 if(scalar == 0)
@@ -505,29 +505,29 @@ namespace CALBETEC.Mercury.Components.OrderEntry
                 {
                     int ticketID = ticketIDs[i];
                     int position = ticketPositions[i];
-                    string note1 = string.Format(ORDER_NOTE_ORIGINAL, originalSaleID, position, DateTime.Now);
-                    string note2 = string.Format(ORDER_NOTE_REFUND, refundSaleID, position, DateTime.Now);
+                    string originalSaleNote = string.Format(ORDER_NOTE_ORIGINAL, originalSaleID, position, DateTime.Now);
+                    string refundSaleNote = string.Format(ORDER_NOTE_REFUND, refundSaleID, position, DateTime.Now);
 
                     ticketInfo = string.Format("OriginalSaleID: {0}, RefundSaleID: {1}, TicketID: {2}, Position: {3}", 
                         originalSaleID, refundSaleID, ticketID, position);
 
-                    Log.Write(LogLevel.INFO, "Refund for " + ticketInfo, new object[]{});
+                    Log.Write(LogLevel.INFO, "Refund for " + ticketInfo);
 
                     IDbDataParameter[] parms1 = null;
 
 				    trans = DataAccess.CreateTransaction(Database);
 				
 				
-                    Log.Write(LogLevel.DEBUG, "Start Stored Procedure: UpdateSaleTicketRefundStatus", new object[]{});
+                    Log.Write(LogLevel.DEBUG, "Start Stored Procedure: UpdateSaleTicketRefundStatus");
                     parms1 = new IDbDataParameter[6];
-                    parms1[0] = DataAccess.CreateParameter(Database, "@text1", note1) ;
-                    parms1[1] = DataAccess.CreateParameter(Database,"@text2", note2);
+                    parms1[0] = DataAccess.CreateParameter(Database, "@text1", originalSaleNote) ;
+                    parms1[1] = DataAccess.CreateParameter(Database,"@text2", refundSaleNote);
                     parms1[2] = DataAccess.CreateParameter(Database, "@NewSaleID", refundSaleID) ;
                     parms1[3] = DataAccess.CreateParameter(Database, "@ticketid", ticketID) ;
                     parms1[4] = DataAccess.CreateParameter(Database, "@OrigSaleID", originalSaleID) ;
                     parms1[5] = DataAccess.CreateParameter(Database, "@CurTickPos", position);
 					scalar = Math.Min(scalar, (int)DataAccess.ExecuteScalar(trans, CommandType.StoredProcedure, "UpdateSaleTicketRefundStatus", parms1));
-                    Log.Write(LogLevel.DEBUG, "End Stored Procedure: UpdateSaleTicketRefundStatus", new object[]{});
+                    Log.Write(LogLevel.DEBUG, "End Stored Procedure: UpdateSaleTicketRefundStatus");
 
 				
 				    trans.Commit();
@@ -559,16 +559,15 @@ namespace CALBETEC.Mercury.Components.OrderEntry
             {
                 Log.Write(LogLevel.INFO, 
                     string.Format("Update the Messsage Table with FillingFlorist: {0} for TicketID: {1}",
-                                      fillingFlorist, ticketID), 
-                                      new object[]{});
+                                      fillingFlorist, ticketID));
 
                 IDbDataParameter[] parms1 = null;
-                Log.Write(LogLevel.DEBUG, "Start Stored Procedure: UpdateMsgTableTicketID", new object[]{});
+                Log.Write(LogLevel.DEBUG, "Start Stored Procedure: UpdateMsgTableTicketID");
                 parms1 = new IDbDataParameter[2];
                 parms1[0] = DataAccess.CreateParameter(Database,"@ticketID", ticketID) ;
                 parms1[1] = DataAccess.CreateParameter(Database,"@fillingFlorist", fillingFlorist);
                 DataAccess.ExecuteScalar(Database, CommandType.StoredProcedure, "UpdateMsgTableTicketID", parms1);
-              	Log.Write(LogLevel.DEBUG, "End Stored Procedure: UpdateMsgTableTicketID", new object[]{});
+              	Log.Write(LogLevel.DEBUG, "End Stored Procedure: UpdateMsgTableTicketID");
 
                 IsUpdated = true;
             }
