@@ -34,9 +34,9 @@ namespace CALBETEC.Mercury.Components.OrderEntry
             SaleDataSet results = null;
             SaleDataSet.SaleRow dbSaleRow = null;
             IDbDataParameter[] parameters = null;
-            int POS_IND = 0;
-            int POS_TERMINAL_ID = 0;
-            int POS_SESSION_ID = 0;
+            int posInd = 0;
+            int posTerminalID = 0;
+            int posSessionID = 0;
 
             try
             {
@@ -55,13 +55,13 @@ namespace CALBETEC.Mercury.Components.OrderEntry
                 }
 
                 if (!sale.IsPOS_INDNull())
-                    POS_IND = sale.POS_IND;
+                    posInd = sale.POS_IND;
                 if (!sale.IsPOS_TERMINAL_IDNull())
-                    POS_TERMINAL_ID = sale.POS_TERMINAL_ID;
+                    posTerminalID = sale.POS_TERMINAL_ID;
                 if (!sale.IsPOS_SESSION_IDNull())
-                    POS_SESSION_ID = sale.POS_SESSION_ID;
+                    posSessionID = sale.POS_SESSION_ID;
 
-                _saleChangeStatusCode = _getSaleDataAccess.GetSaleChangeStatus(sale.ID, POS_IND, POS_TERMINAL_ID, POS_SESSION_ID);
+                _saleChangeStatusCode = _getSaleDataAccess.GetSaleChangeStatus(sale.ID, posInd, posTerminalID, posSessionID);
 
                 _saleTypID = sale.SALE_TYP_ID;
 
@@ -129,17 +129,17 @@ namespace CALBETEC.Mercury.Components.OrderEntry
                         Log.Write(LogLevel.DEBUG, "End Stored Procedure: BackoutSaleTotals");
                     }
 
-                    if (Validation.GetPaymentTypeChangeStatus(_saleChangeStatusCode) && Validation.GetPaymentChangeStatus(_saleChangeStatusCode,(int)PaymentMethodType.HouseAccount) && POS_IND == 0)
+                    if (Validation.GetPaymentTypeChangeStatus(_saleChangeStatusCode) && Validation.GetPaymentChangeStatus(_saleChangeStatusCode,(int)PaymentMethodType.HouseAccount) && posInd == 0)
                     {
                         decimal payAmt = new decimal(0.0);
                         Log.Write(LogLevel.DEBUG, "Start Stored Procedure: GetPaymentAmtByType");
                         parameters = new[] { 
                             DataAccess.CreateParameter(Database, "@saleID", sale.ID),
                             DataAccess.CreateParameter(Database, "@paymentTypeID", (int)PaymentMethodType.HouseAccount)};
-                        DataSet results1 = DataAccess.ExecuteDataset(Database, CommandType.StoredProcedure, "GetPaymentAmtByType", parameters);
+                        DataSet paymentAmts = DataAccess.ExecuteDataset(Database, CommandType.StoredProcedure, "GetPaymentAmtByType", parameters);
                         Log.Write(LogLevel.DEBUG, "End Stored Procedure: GetPaymentAmtByType");
-                        _origHouseAmt = Convert.ToDecimal(results1.Tables[0].Rows[0]["PAYMENT_AMT"]);
-                        payAmt = Convert.ToDecimal(results1.Tables[0].Rows[0]["TOTAL_PAYMENT_AMT"]);
+                        _origHouseAmt = Convert.ToDecimal(paymentAmts.Tables[0].Rows[0]["PAYMENT_AMT"]);
+                        payAmt = Convert.ToDecimal(paymentAmts.Tables[0].Rows[0]["TOTAL_PAYMENT_AMT"]);
                         if (_origHouseAmt == payAmt)
                         {
                             _adjustPOSHouseAmt = true;
@@ -238,9 +238,8 @@ namespace CALBETEC.Mercury.Components.OrderEntry
                 //Save sale COMMENTS to COMMENT table
                 if (!sale.IsORDERED_BYNull() && sale.ORDERED_BY != string.Empty)
                 {
-                    int testInt = -1;
-                    testInt = SaveComment(sale.ID, "X", "ORDBY", sale.ORDERED_BY);
-                    if (testInt <= 0)
+                    int commentID = SaveComment(sale.ID, "X", "ORDBY", sale.ORDERED_BY);
+                    if (commentID <= 0)
                         throw new Exception(string.Format("Unable To Save Comment for sale ID: {0}", sale.ID));
                 }
                 else
@@ -267,8 +266,8 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 
                 if (!sale.IsNOTENull())
                 {
-                    int testInt = SaveNote(sale.ID,"X",sale.NOTE);
-                    if (testInt < 0)
+                    int noteID = SaveNote(sale.ID,"X",sale.NOTE);
+                    if (noteID < 0)
                         throw new Exception(string.Format("Unable to Save Note for sale ID: {0}", sale.ID));
                 }
                 else
