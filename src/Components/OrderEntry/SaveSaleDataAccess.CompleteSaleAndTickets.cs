@@ -50,7 +50,7 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 
                     Log.Write(LogLevel.DEBUG, "Calling ProcessCompleteSaleUpdateStats");
 
-                    int rtnVar = 0;
+                    int updateStatsResult = 0;
 
                     Log.Write(LogLevel.DEBUG, "Start Stored Procedure: ProcessCompleteSaleUpdateStats");
 
@@ -58,14 +58,14 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 					DataAccess.CreateParameter(Database, "@saleID", sale.ID), 
 					DataAccess.CreateParameter(Database, "@salestat", response.Response) };
 
-                    rtnVar = (int) DataAccess.ExecuteScalar(transaction, CommandType.StoredProcedure, "ProcessCompleteSaleUpdateStats", parms);
+                    updateStatsResult = (int) DataAccess.ExecuteScalar(transaction, CommandType.StoredProcedure, "ProcessCompleteSaleUpdateStats", parms);
 
                     Log.Write(LogLevel.DEBUG, "End Stored Procedure: ProcessCompleteSaleUpdateStats");
 
                             // if return value = 0, overwrite sale status savesaleresp.  More
                             // than likely, this implies that we were unable to obtain a lock on the MFM Database.
                             // The MFM Sales Table won't be updated, and the Sale in Mercury is going to be locked.  They will have to recomplete the sale.
-                    if (rtnVar == 0)
+                    if (updateStatsResult == 0)
                     {
                         response.Response = -1;
                     }
@@ -188,8 +188,7 @@ namespace CALBETEC.Mercury.Components.OrderEntry
                                     row.EMP_ID = wire.CLERK_ID;
                                 }
 
-                                string operatorNameSQL = string.Empty;
-                                operatorNameSQL = "SELECT NAME FROM CALBETEC.EMP WHERE ID = @empID";
+                                string operatorNameSQL = "SELECT NAME FROM CALBETEC.EMP WHERE ID = @empID";
 
                                 parms = new IDbDataParameter[]{
                                 DataAccess.CreateParameter(Database, "@empID", row.EMP_ID)};
@@ -354,20 +353,20 @@ namespace CALBETEC.Mercury.Components.OrderEntry
                                                                                     CommandType.Text,
                                                                                     ticketsForPrintingSQL,
                                                                                     parms);
-                        XmlDocument prttktDoc = new XmlDocument();
-                        XmlElement root = prttktDoc.CreateElement("tickets");
+                        XmlDocument ticketsDoc = new XmlDocument();
+                        XmlElement root = ticketsDoc.CreateElement("tickets");
                         for (int i = 0; i < ticketResultsForPrinting.Tables[0].Rows.Count; i++)
                         {
-                            XmlElement grv = prttktDoc.CreateElement("ticket");
+                            XmlElement ticketElement = ticketsDoc.CreateElement("ticket");
                             XmlAttribute attr =
-                                prttktDoc.CreateAttribute("ID");
+                                ticketsDoc.CreateAttribute("ID");
                             attr.Value = ticketResultsForPrinting.Tables[0].Rows[i]["ID"].ToString();
-                            grv.Attributes.Append(attr);
-                            root.AppendChild(grv);
+                            ticketElement.Attributes.Append(attr);
+                            root.AppendChild(ticketElement);
                         }
-                        prttktDoc.AppendChild(root);
-                        response.ticketIDsForPrintingXML = prttktDoc.OuterXml;
-                        prttktDoc = null;
+                        ticketsDoc.AppendChild(root);
+                        response.ticketIDsForPrintingXML = ticketsDoc.OuterXml;
+                        ticketsDoc = null;
                         goto case (int)SaveSaleResp.SaleStatus.GIFT_CARD_COMP_AUTH;
                     }
                 case -1:
@@ -382,8 +381,8 @@ namespace CALBETEC.Mercury.Components.OrderEntry
                 case (int)SaveSaleResp.SaleStatus.GIFT_CARD_COMP_AUTH:
                 case (int)SaveSaleResp.SaleStatus.GIFT_CARD_COMP_WO_AUTH:
                     {
-                        XmlDocument prttktDoc = new XmlDocument();
-                        XmlElement root = prttktDoc.CreateElement("CreditCardResponses");
+                        XmlDocument responsesDoc = new XmlDocument();
+                        XmlElement root = responsesDoc.CreateElement("CreditCardResponses");
 
                         foreach (PaymentDataSet.PaymentRow payment in payments.Payment)
                         {
@@ -393,33 +392,33 @@ namespace CALBETEC.Mercury.Components.OrderEntry
                                 creditCardPayment = _getSaleDataAccess.GetCreditCardPaymentFromID(payment.INDV_ORG_ID);
                                 foreach (CreditCardPaymentDataSet.GetCreditCardPaymentsRow cc in creditCardPayment.GetCreditCardPayments)
                                 {
-                                    XmlElement grv = prttktDoc.CreateElement("Response");
-                                    XmlAttribute attr = prttktDoc.CreateAttribute("ID");
+                                    XmlElement responseElement = responsesDoc.CreateElement("Response");
+                                    XmlAttribute attr = responsesDoc.CreateAttribute("ID");
                                     attr.Value = cc.ID.ToString();
-                                    grv.Attributes.Append(attr);
+                                    responseElement.Attributes.Append(attr);
 
-                                    attr = prttktDoc.CreateAttribute("ACTION_CD");
+                                    attr = responsesDoc.CreateAttribute("ACTION_CD");
                                     attr.Value = cc.ACTION_CD;
-                                    grv.Attributes.Append(attr);
+                                    responseElement.Attributes.Append(attr);
 
                                     if (!cc.IsAVS_CDNull())
                                     {
-                                        attr = prttktDoc.CreateAttribute("AVS_CD");
+                                        attr = responsesDoc.CreateAttribute("AVS_CD");
                                         attr.Value = cc.AVS_CD;
-                                        grv.Attributes.Append(attr);
+                                        responseElement.Attributes.Append(attr);
                                     }
 
-                                    attr = prttktDoc.CreateAttribute("ITEM_NUM");
+                                    attr = responsesDoc.CreateAttribute("ITEM_NUM");
                                     attr.Value = payment.ITEM_NUM.ToString();
-                                    grv.Attributes.Append(attr);
+                                    responseElement.Attributes.Append(attr);
 
-                                    root.AppendChild(grv);
+                                    root.AppendChild(responseElement);
                                 }
-                                prttktDoc.AppendChild(root);
+                                responsesDoc.AppendChild(root);
                             }
                         }
-                        response.creditCardResponsesXML = prttktDoc.OuterXml;
-                        prttktDoc = null;
+                        response.creditCardResponsesXML = responsesDoc.OuterXml;
+                        responsesDoc = null;
                         break;
                     }
                 #endregion Gift Card
@@ -449,7 +448,7 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 				transaction.Rollback();
 			}
 
-			throw new MercuryException((MercuryErrorCode) MercuryErrorCode.FATAL, exception);
+			throw new MercuryException(MercuryErrorCode.FATAL, exception);
 		}
 
 			return success;
@@ -463,20 +462,20 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 			try
 			{
 	
-				foreach(TicketDataSet.TicketRow rd in tickets.Ticket)
+				foreach(TicketDataSet.TicketRow ticketRow in tickets.Ticket)
 				{
 					// If the ID Is -1, we are trying to save a sale w/o a Ticket ID.
 					// which means we should have never gotten this far, and cannot
 					// continue.
-					if(rd.ID <= 0)
+					if(ticketRow.ID <= 0)
 					{
 						throw new Exception("Attempting to save a sale without a valid Ticket ID.");
 					}
 
-					string filterString = string.Format("TICKET_ID = {0}", rd.ID);
+					string filterString = string.Format("TICKET_ID = {0}", ticketRow.ID);
 		
 					//comment out the existing rows
-					RemoveComment(rd.ID, ((char)SaveSaleResp.CommentType.Attachment).ToString(), string.Empty);
+					RemoveComment(ticketRow.ID, ((char)SaveSaleResp.CommentType.Attachment).ToString(), string.Empty);
 
 					// Save the Recipient.
 					recipientID = -1;
@@ -490,9 +489,9 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 					}
 	
 					//Set the Recipient ID.
-					rd.RECIPIENT_ID = recipientID;
+					ticketRow.RECIPIENT_ID = recipientID;
 
-                    SaveTicket(rd, transaction, (phonedInOrder != null && phonedInOrder.PhonedInOrder.Count > 0));
+                    SaveTicket(ticketRow, transaction, (phonedInOrder != null && phonedInOrder.PhonedInOrder.Count > 0));
 
 					// Set all Item IDs
 					if(items != null)
@@ -500,9 +499,9 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 						ItemDataSet itemData = new ItemDataSet();
 						itemData.Merge((ItemDataSet.ItemRow[])items.Item.Select(filterString));
 				
-						if(!SaveItems(rd, itemData, transaction))
+						if(!SaveItems(ticketRow, itemData, transaction))
 						{
-							throw new Exception(string.Format("Unable to save items for ticket ID: {0}", rd.ID));
+							throw new Exception(string.Format("Unable to save items for ticket ID: {0}", ticketRow.ID));
 						}
 					}
 
@@ -549,7 +548,7 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 			{
 				Log.Write(LogLevel.ERROR, "Error occurred attempting to Save Tickets", exception);
 
-				throw new MercuryException((MercuryErrorCode) MercuryErrorCode.FATAL, exception); 
+				throw new MercuryException(MercuryErrorCode.FATAL, exception); 
 			}
 
 			return success;
