@@ -52,7 +52,6 @@ namespace CALBETEC.Mercury.Components.OrderEntry
                     // see if the record already exists
                     if (itemDS.Item.Rows.Count > 0)
                     {
-                        ItemDataSet.ItemRow currentItem = (ItemDataSet.ItemRow)itemDS.Item.Rows[0];
                         isUpdate = true;
                     }
                 }
@@ -123,11 +122,9 @@ namespace CALBETEC.Mercury.Components.OrderEntry
                     // ALL items are saved as unallocated
                     item.ALLOCATED = 0; 
 
-                    rspParams = null;
-
                     Log.Write(LogLevel.VERBOSE, "Start Stored Procedure: ItemInsertUpdate");
 
-                    IDbDataParameter[] rspParam =
+                    rspParams = new IDbDataParameter[]
                     {
                         DataAccess.CreateParameter(Database, "@itemID", item.ID),
                         DataAccess.CreateParameter(Database, "@itemNumber", item.ITEM_NUMBER),
@@ -160,8 +157,6 @@ namespace CALBETEC.Mercury.Components.OrderEntry
                         DataAccess.CreateParameter(Database, "@updateInd", isUpdate == true ? 1 : 0)
                     };
 
-                    rspParams = rspParam;
-
                     DataAccess.ExecuteScalar(transaction, CommandType.StoredProcedure, "ItemInsertUpdate", rspParams);
 
                     Log.Write(LogLevel.VERBOSE, "End Stored Procedure: ItemInsertUpdate");
@@ -177,7 +172,7 @@ namespace CALBETEC.Mercury.Components.OrderEntry
             {
                 Log.Write(LogLevel.ERROR, string.Format("Error Occurred attempting to Save or Update Item ID: {0} for Ticket ID: {1}",
                     item.ID.ToString(), item.TICKET_ID.ToString()), ex);
-                throw new MercuryException((MercuryErrorCode)MercuryErrorCode.MercuryFatalError, ex);
+                throw new MercuryException(MercuryErrorCode.MercuryFatalError, ex);
             }
         }
 
@@ -204,12 +199,12 @@ namespace CALBETEC.Mercury.Components.OrderEntry
                     int floristLength = florist.Length;
                     sendingFlorist = florist.Substring(0, (floristLength - 2));
                     sendingPrefix = florist.Substring(floristLength - 2);
-                    wireServiceID = (int)wireTicket.WIRE_SERVICE_ID;
+                    wireServiceID = wireTicket.WIRE_SERVICE_ID;
                 }
                 else
                 {
                     sendingFlorist = wireTicket.SENDING_FLORIST.Trim();
-                    wireServiceID = (int)wireTicket.WIRE_SERVICE_ID;
+                    wireServiceID = wireTicket.WIRE_SERVICE_ID;
                 }
 
                 int storeOrderRoutingID = GetStoreOrderRoutingID(sendingFlorist, sendingPrefix, wireServiceID);
@@ -295,7 +290,7 @@ namespace CALBETEC.Mercury.Components.OrderEntry
             {
                 Log.Write(LogLevel.ERROR, string.Format("Error Occurred attempting to Save or Update Wire Ticket: {0}",
                     wireTicket.TICKET_ID), ex);
-                throw new MercuryException((MercuryErrorCode)MercuryErrorCode.MercuryFatalError, ex);
+                throw new MercuryException(MercuryErrorCode.MercuryFatalError, ex);
             }
 
             return returnBool;
@@ -331,7 +326,7 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 			catch (Exception ex)
 			{
 				Log.Write(LogLevel.ERROR, "Error occurred attempting to Save Payments", ex);
-				throw new MercuryException((MercuryErrorCode)MercuryErrorCode.MercuryFatalError, ex);
+				throw new MercuryException(MercuryErrorCode.MercuryFatalError, ex);
 			}
 
 			return didSave;
