@@ -33,9 +33,9 @@ namespace CALBETEC.Mercury.Components.OrderEntry
             int storeID;
             int? settlementItem;
             int state;
-            string response1 = string.Empty;
+            string clientTransactionID = string.Empty;
             DateTime date;
-            long? response2;
+            long? ccapiTransactionID;
 
             try
             {
@@ -119,7 +119,7 @@ namespace CALBETEC.Mercury.Components.OrderEntry
                     state = 0;
                 }
 
-                if (_saleTypID == 8 || _saleTypID == 9)
+                if (_saleTypID == SALE_TYPE_PAYMENT || _saleTypID == SALE_TYPE_POS_PAYMENT)
                 {
                     chargeAMT = chargeAMT * -1;
                 }
@@ -129,50 +129,50 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 
                 base.Log.Write(LogLevel.DEBUG, "Starting SaveCreditCard for " + logString);
 
-                response1 = string.Empty;
+                clientTransactionID = string.Empty;
                 if (payment.IsCLIENT_TRANSACTION_IDNull())
                 {
                     date = DateTime.Now;
-                    response1 = String.Format("{0}-{1}-{2}-{3}-{4}T{5}:{6}:{7}:{8}", new object[]{
+                    clientTransactionID = String.Format("{0}-{1}-{2}-{3}-{4}T{5}:{6}:{7}:{8}", new object[]{
                                               ID.ToString(),storeID.ToString(),date.Year.ToString(),date.Month.ToString(), date.Day.ToString(),date.Hour.ToString(), date.Minute.ToString(), date.Second.ToString(), date.Millisecond.ToString()});
                 }
                 else
                 {
-                    response1 = payment.CLIENT_TRANSACTION_ID;
+                    clientTransactionID = payment.CLIENT_TRANSACTION_ID;
                 }
-                response2 = null;
+                ccapiTransactionID = null;
                 if (!(payment.IsCCAPI_TRANSACTION_IDNull()))
                 {
-                    response2 = new long?((long)payment.CCAPI_TRANSACTION_ID);
+                    ccapiTransactionID = new long?(payment.CCAPI_TRANSACTION_ID);
 
                 }
 
-                IDbDataParameter p_expirationDateENC = (SqlParameter)DataAccess.CreateParameter(Database.SQL);
+                SqlParameter p_expirationDateENC = (SqlParameter)DataAccess.CreateParameter(Database.SQL);
                 p_expirationDateENC.Direction = ParameterDirection.Input;
-                ((SqlParameter)p_expirationDateENC).ParameterName = "@expirationDateENC";
-                ((SqlParameter)p_expirationDateENC).SqlDbType = SqlDbType.VarBinary;
-                ((SqlParameter)p_expirationDateENC).Size = 32;
+                p_expirationDateENC.ParameterName = "@expirationDateENC";
+                p_expirationDateENC.SqlDbType = SqlDbType.VarBinary;
+                p_expirationDateENC.Size = 32;
                 p_expirationDateENC.Value = payment.IsEXPERATION_DATE_ENCNull() ? null : payment.EXPERATION_DATE_ENC;
 
-                IDbDataParameter p_creditCardNBRENC = (SqlParameter)DataAccess.CreateParameter(Database.SQL);
+                SqlParameter p_creditCardNBRENC = (SqlParameter)DataAccess.CreateParameter(Database.SQL);
                 p_creditCardNBRENC.Direction = ParameterDirection.Input;
-                ((SqlParameter)p_creditCardNBRENC).ParameterName = "@creditCardNBRENC";
-                ((SqlParameter)p_creditCardNBRENC).SqlDbType = SqlDbType.VarBinary;
-                ((SqlParameter)p_creditCardNBRENC).Size = 64;
+                p_creditCardNBRENC.ParameterName = "@creditCardNBRENC";
+                p_creditCardNBRENC.SqlDbType = SqlDbType.VarBinary;
+                p_creditCardNBRENC.Size = 64;
                 p_creditCardNBRENC.Value = payment.IsCARD_NBR_ENCNull() ? null : payment.CARD_NBR_ENC;
 
-                IDbDataParameter p_track1ENC = (SqlParameter)DataAccess.CreateParameter(Database.SQL);
+                SqlParameter p_track1ENC = (SqlParameter)DataAccess.CreateParameter(Database.SQL);
                 p_track1ENC.Direction = ParameterDirection.Input;
-                ((SqlParameter)p_track1ENC).ParameterName = "@track1ENC";
-                ((SqlParameter)p_track1ENC).SqlDbType = SqlDbType.VarBinary;
-                ((SqlParameter)p_track1ENC).Size = payment.IsTRACK_1_ENCNull() ? 0 : payment.TRACK_1_ENC.Length;
+                p_track1ENC.ParameterName = "@track1ENC";
+                p_track1ENC.SqlDbType = SqlDbType.VarBinary;
+                p_track1ENC.Size = payment.IsTRACK_1_ENCNull() ? 0 : payment.TRACK_1_ENC.Length;
                 p_track1ENC.Value = payment.IsTRACK_1_ENCNull() ? null : payment.TRACK_1_ENC;
 
-                IDbDataParameter p_track2ENC = (SqlParameter)DataAccess.CreateParameter(Database.SQL);
+                SqlParameter p_track2ENC = (SqlParameter)DataAccess.CreateParameter(Database.SQL);
                 p_track2ENC.Direction = ParameterDirection.Input;
-                ((SqlParameter)p_track2ENC).ParameterName = "@track2ENC";
-                ((SqlParameter)p_track2ENC).SqlDbType = SqlDbType.VarBinary;
-                ((SqlParameter)p_track2ENC).Size = payment.IsTRACK_2_ENCNull() ? 0 : payment.TRACK_2_ENC.Length;
+                p_track2ENC.ParameterName = "@track2ENC";
+                p_track2ENC.SqlDbType = SqlDbType.VarBinary;
+                p_track2ENC.Size = payment.IsTRACK_2_ENCNull() ? 0 : payment.TRACK_2_ENC.Length;
                 p_track2ENC.Value = payment.IsTRACK_2_ENCNull() ? null : payment.TRACK_2_ENC;
 
                 //Creating a parameter list
@@ -217,8 +217,8 @@ namespace CALBETEC.Mercury.Components.OrderEntry
                     p_expirationDateENC,
                     p_track1ENC,
                     p_track2ENC,
-                    DataAccess.CreateParameter(Database, "@clientTransactionID", response1),
-                    DataAccess.CreateParameter(Database, "@ccapiTransactionID", response2),
+                    DataAccess.CreateParameter(Database, "@clientTransactionID", clientTransactionID),
+                    DataAccess.CreateParameter(Database, "@ccapiTransactionID", ccapiTransactionID),
                 DataAccess.CreateParameter(Database, "@update",false) //Hardcoded value
                 };
 
@@ -316,11 +316,11 @@ namespace CALBETEC.Mercury.Components.OrderEntry
         private bool SaveAllocatedPayment(int custID, int storeID, int ticketID, decimal amt)
         {
             UnallocatedPaymentDataSet ds = null;
-            string logMSG =  "CustID: {0}, StoreID: {1}, TicketID: {2}, Amt: {3}.";
-            string logMSG2;
-            logMSG2 = string.Format(logMSG
+            string logFormat =  "CustID: {0}, StoreID: {1}, TicketID: {2}, Amt: {3}.";
+            string logMSG;
+            logMSG = string.Format(logFormat
                                     , new object[]{custID, storeID, ticketID, amt});
-            base.Log.Write(LogLevel.DEBUG, "Saving allocated payment for " + logMSG2);
+            base.Log.Write(LogLevel.DEBUG, "Saving allocated payment for " + logMSG);
 
             try
             {
@@ -357,12 +357,12 @@ namespace CALBETEC.Mercury.Components.OrderEntry
             }
             catch (MercuryException me)
             {
-                base.Log.Write(LogLevel.ERROR, "Error saving allocated payment for " + logMSG2, me);
+                base.Log.Write(LogLevel.ERROR, "Error saving allocated payment for " + logMSG, me);
                 throw new MercuryException((MercuryErrorCode)me.ErrorID, me);
             }
             catch (Exception e)
             {
-                base.Log.Write(LogLevel.ERROR, "Error saving allocated payment for " + logMSG2, e);
+                base.Log.Write(LogLevel.ERROR, "Error saving allocated payment for " + logMSG, e);
                 throw new MercuryException(MercuryErrorCode.GENERAL_ERROR, e);
             }
 
