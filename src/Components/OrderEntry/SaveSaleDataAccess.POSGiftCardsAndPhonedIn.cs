@@ -41,13 +41,13 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 
 				return ds;
 			}
-			catch (MercuryException gce)
+			catch (MercuryException mex)
 			{
                 Log.Write(LogLevel.ERROR,
-                    String.Format("Error saving Pos Terminal terminalID: {0}, hostName: {1}, nicAddress: {2}", terminalID, hostName, nicAddress), gce);
+                    String.Format("Error saving Pos Terminal terminalID: {0}, hostName: {1}, nicAddress: {2}", terminalID, hostName, nicAddress), mex);
 
 				throw new MercuryException(
-				(MercuryErrorCode)gce.ErrorID, gce);
+				(MercuryErrorCode)mex.ErrorID, mex);
 			}
 			catch (Exception e)
 			{
@@ -125,13 +125,13 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 
 				return ds;
 			}
-			catch (MercuryException gce)
+			catch (MercuryException mex)
 			{
                 Log.Write(LogLevel.ERROR,
-                    "Error occurred attempting to Save POS Transaction", gce);
+                    "Error occurred attempting to Save POS Transaction", mex);
 
 				throw new MercuryException(
-				(MercuryErrorCode)gce.ErrorID, gce);
+				(MercuryErrorCode)mex.ErrorID, mex);
 			}
 			catch (Exception e)
 			{
@@ -364,7 +364,7 @@ namespace CALBETEC.Mercury.Components.OrderEntry
                 // so that they can be updated
                 foreach (PaymentDataSet.PaymentRow pRow in pRows)
                 {
-                    if (pRow.PAYMENT_TYP_ID == 5)
+                    if (pRow.PAYMENT_TYP_ID == PAYMENT_TYP_DEBIT)
                     {
                         Log.Write(LogLevel.VERBOSE, "Start Stored Procedure: GetSaveDebitCardResp");
                         
@@ -433,14 +433,14 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 			String  sendingORG = PhonedInDataRow.SENDING_INDV_ORG_ID ;
 			int     empID = PhonedInDataRow.EMP_ID;
 			int		storeID = PhonedInDataRow.STORE_ID;
-			int		chooseProdID = 0;
+			int		firstChoiceProdID = 0;
 
 			if ( ! PhonedInDataRow.IsFIRST_CHOICE_PRODUCT_IDNull() )
-				chooseProdID = PhonedInDataRow.FIRST_CHOICE_PRODUCT_ID;
+				firstChoiceProdID = PhonedInDataRow.FIRST_CHOICE_PRODUCT_ID;
 
-			String  chooseProdComm = "";
+			String  firstChoiceProdComm = "";
 			if ( ! PhonedInDataRow.IsFIRST_CHOICE_PRODUCT_COMMENTNull() )
-				chooseProdComm = PhonedInDataRow.FIRST_CHOICE_PRODUCT_COMMENT;
+				firstChoiceProdComm = PhonedInDataRow.FIRST_CHOICE_PRODUCT_COMMENT;
 
 			String  cardMesg = "";
 			if ( ! PhonedInDataRow.IsCARD_MESSAGENull() )
@@ -457,8 +457,8 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 			//
 			// Nullable
 			//
-			String  orgID = null;			
-			int?    releasedOrder = null;			
+			String  receivingORG = null;			
+			int?    relistedOrder = null;			
 			int?    ticketID = null;			
 			decimal? exchRate = null;			
 			int?    serviceID = null;			
@@ -466,10 +466,10 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 			String  floristInfo = null;
 
 			if ( ! PhonedInDataRow.IsRECEIVING_INDV_ORG_IDNull() )
-				orgID = PhonedInDataRow.RECEIVING_INDV_ORG_ID;
+				receivingORG = PhonedInDataRow.RECEIVING_INDV_ORG_ID;
 			
 			if ( ! PhonedInDataRow.IsRELISTED_ORDER_INDNull() )
-				releasedOrder = PhonedInDataRow.RELISTED_ORDER_IND;
+				relistedOrder = PhonedInDataRow.RELISTED_ORDER_IND;
 			
 			if ( ! PhonedInDataRow.IsTICKET_IDNull() )
 				ticketID = PhonedInDataRow.TICKET_ID;
@@ -497,8 +497,8 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 				+": {13}, first_choice_product_id: {14}, first_choice_product_comment: {15}, "
 				+"card_message: {16}, spec_inst: {17}, del_date_inst: {18}, florist_info: {19}",
 				id, reqDate, recipName, occasionID, orderPriceAmt,sendingORG,
-				orgID, empID,  storeID, releasedOrder, ticketID, exchRate, serviceID, 
-				floristContact, chooseProdID, chooseProdComm, cardMesg, specInst, 
+				receivingORG, empID,  storeID, relistedOrder, ticketID, exchRate, serviceID, 
+				floristContact, firstChoiceProdID, firstChoiceProdComm, cardMesg, specInst, 
 				delInst, floristInfo );
 			
 			Log.Write(LogLevel.VERBOSE, "Saving Phoned in Orders for " + valueList );
@@ -514,16 +514,16 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 															  DataAccess.CreateParameter( base.Database,"@occation_id",occasionID),
 															  DataAccess.CreateParameter( base.Database,"@order_price_amt",orderPriceAmt), 
 															  DataAccess.CreateParameter( base.Database,"@sending_indv_org_id",sendingORG), 
-															  DataAccess.CreateParameter( base.Database,"@receiving_indv_org_id",orgID), 
+															  DataAccess.CreateParameter( base.Database,"@receiving_indv_org_id",receivingORG), 
 															  DataAccess.CreateParameter( base.Database,"@emp_id",empID), 
 															  DataAccess.CreateParameter( base.Database,"@store_id",storeID),
-															  DataAccess.CreateParameter( base.Database,"@relisted_order_ind",releasedOrder),
+															  DataAccess.CreateParameter( base.Database,"@relisted_order_ind",relistedOrder),
 															  DataAccess.CreateParameter( base.Database,"@ticket_id",ticketID),
 															  DataAccess.CreateParameter( base.Database,"@wire_exchange_rate",exchRate),
 															  DataAccess.CreateParameter( base.Database,"@wire_service_ID",serviceID),
 															  DataAccess.CreateParameter( base.Database,"@florist_contact",floristContact),
-															  DataAccess.CreateParameter( base.Database,"@first_choice_product_id",chooseProdID), 
-															  DataAccess.CreateParameter( base.Database,"@first_choice_product_comment",chooseProdComm), 
+															  DataAccess.CreateParameter( base.Database,"@first_choice_product_id",firstChoiceProdID), 
+															  DataAccess.CreateParameter( base.Database,"@first_choice_product_comment",firstChoiceProdComm), 
 															  DataAccess.CreateParameter( base.Database,"@card_message",cardMesg), 															  
 															  DataAccess.CreateParameter( base.Database,"@spec_inst",specInst), 
 															  DataAccess.CreateParameter( base.Database,"@del_date_inst",delInst), 
@@ -544,7 +544,7 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 						{
 							Address address = new Address();
 
-							address.AddressType = 5;
+							address.AddressType = (int)SaveSaleResp.AddressType.Shipping;
 							if(!RecipRow.IsCITYNull())
 								address.CityName = RecipRow.CITY;
 
@@ -584,7 +584,7 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 
 								phone.IndvOrgType = "M";
 								phone.IndvOrgID = phoneOrderID; 
-								phone.PhoneType = 1;
+								phone.PhoneType = (int)SaveSaleResp.PhoneType.Phone;
 								phone.PrimaryIndicator = 1;
 								phone.PhoneNumber = RecipRow.PHONE;
 							

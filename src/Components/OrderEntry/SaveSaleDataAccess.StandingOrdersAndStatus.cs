@@ -212,8 +212,7 @@ namespace CALBETEC.Mercury.Components.OrderEntry
             decimal remAmt;
             decimal currAmt;
             string logmsg;
-            UnallocatedPaymentDataSet usd = null;
-            usd = new UnallocatedPaymentDataSet();
+            UnallocatedPaymentDataSet unallocatedPayments = new UnallocatedPaymentDataSet();
 
             logmsg = string.Format("CustID: {0}, StoreID: {1}", custID, storeID);
             Log.Write(LogLevel.DEBUG, "Allocating Payment for " + logmsg);
@@ -264,16 +263,16 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 					            DataAccess.CreateParameter(Database, "@custID", custID),
 					            DataAccess.CreateParameter(Database, "@storeID", storeID)
 				        };
-                        usd = (UnallocatedPaymentDataSet)DataAccess.ExecuteDataset(
+                        unallocatedPayments = (UnallocatedPaymentDataSet)DataAccess.ExecuteDataset(
                                                         Database,
                                                         CommandType.StoredProcedure,
                                                         "GetUnallocatedCreditSales",
-                                                        usd,
+                                                        unallocatedPayments,
                                                         param);
                         Log.Write(LogLevel.DEBUG, "End Stored Procedure: GetUnallocatedCreditSales");
 
 
-                        UnallocatedPaymentDataSet.UnallocatedPaymentRow[] rows = (UnallocatedPaymentDataSet.UnallocatedPaymentRow[])usd.UnallocatedPayment.Select("", "SALE_ID asc");
+                        UnallocatedPaymentDataSet.UnallocatedPaymentRow[] rows = (UnallocatedPaymentDataSet.UnallocatedPaymentRow[])unallocatedPayments.UnallocatedPayment.Select("", "SALE_ID asc");
 
                         foreach (AllocatedPayments ap in payments)
                         {
