@@ -204,7 +204,7 @@ namespace CALBETEC.Mercury.Components.OrderEntry
         /// <param name="gcResponses"></param>
         public bool SaveGiftCardResponse(GiftCardResponseDataset gcResponses)
         {
-            Log.Write(LogLevel.VERBOSE, string.Format("Start SaveGiftCardResponse"));
+            Log.Write(LogLevel.VERBOSE, "Start SaveGiftCardResponse");
             bool success = true;
             bool updateResult = true;
             
@@ -266,7 +266,7 @@ namespace CALBETEC.Mercury.Components.OrderEntry
             }
             catch (MercuryException err)
             {
-                Log.Write(LogLevel.ERROR, string.Format("Error occurred attempting to Save Gift Card Response"), err);
+                Log.Write(LogLevel.ERROR, "Error occurred attempting to Save Gift Card Response", err);
 
                 success = false;
             }
@@ -275,7 +275,7 @@ namespace CALBETEC.Mercury.Components.OrderEntry
                 
                 success = false;
                 Log.Write(LogLevel.ERROR,
-                    string.Format("Error occurred attempting to Save Gift Card Response!"), err);
+                    "Error occurred attempting to Save Gift Card Response!", err);
                 
             }
             Log.Write(LogLevel.VERBOSE, "Finished SaveGiftCardResponse");
@@ -290,7 +290,7 @@ namespace CALBETEC.Mercury.Components.OrderEntry
         /// <param name="saleID"></param>
         public bool RemoveGiftCardDesignerIDs(int saleID)
         {
-            Log.Write(LogLevel.VERBOSE, string.Format("Start RemoveGiftCardDesignerIDs"));
+            Log.Write(LogLevel.VERBOSE, "Start RemoveGiftCardDesignerIDs");
             
             bool success = true;
             
@@ -312,7 +312,7 @@ namespace CALBETEC.Mercury.Components.OrderEntry
             }
             catch (MercuryException err)
             {
-                Log.Write(LogLevel.ERROR, string.Format("Error occurred attempting to Remove Gift Card Designer IDs!"), err);
+                Log.Write(LogLevel.ERROR, "Error occurred attempting to Remove Gift Card Designer IDs!", err);
 
                 success = false;
             }
@@ -321,7 +321,7 @@ namespace CALBETEC.Mercury.Components.OrderEntry
                 
                 success = false;
                 Log.Write(LogLevel.ERROR,
-                    string.Format("Error occurred attempting to Remove Gift Card Designer IDs!"), err);
+                    "Error occurred attempting to Remove Gift Card Designer IDs!", err);
                 
             }
             Log.Write(LogLevel.VERBOSE, "Finished RemoveGiftCardDesignerIDs");

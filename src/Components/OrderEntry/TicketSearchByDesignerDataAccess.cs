@@ -56,7 +56,7 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 			catch (MercuryException ex)
 			{
 				Log.Write(Common.LogLevel.ERROR, 
-					string.Format("Error occurred attempting to load Ticket By Designer List"), ex);
+					"Error occurred attempting to load Ticket By Designer List", ex);
 
 				// throw exception with inner exception reference to the calls stored procedure
 				throw new MercuryException(ex.ErrorID, ex);
@@ -64,7 +64,7 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 			catch (Exception ex)
 			{
 				Log.Write(Common.LogLevel.ERROR, 
-					string.Format("Error occurred attempting to load Ticket By Designer List"), ex);
+					"Error occurred attempting to load Ticket By Designer List", ex);
 
 				// throw exception with inner exception reference to the calls stored procedure
 				throw new MercuryException(Common.MercuryErrorCode.SYSTEM_ERROR, ex);
@@ -104,7 +104,7 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 			catch (MercuryException ex)
 			{
 				Log.Write(Common.LogLevel.ERROR, 
-					string.Format("Error occurred in GetDesignAnalysis"), ex);
+					"Error occurred in GetDesignAnalysis", ex);
 
 				// throw exception with inner exception reference to the calls stored procedure
 				throw new MercuryException(ex.ErrorID, ex);
@@ -112,7 +112,7 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 			catch (Exception ex)
 			{
 				Log.Write(Common.LogLevel.ERROR, 
-					string.Format("Error occurred in GetDesignAnalysis"), ex);
+					"Error occurred in GetDesignAnalysis", ex);
 
 				// throw exception with inner exception reference to the calls stored procedure
 				throw new MercuryException(Common.MercuryErrorCode.SYSTEM_ERROR, ex);
