@@ -40,12 +40,12 @@ namespace CALBETEC.Mercury.Common.Data
             return connection;
         }
 
-        public static IDbDataParameter CreateParameter(Database database)
+        public static SqlParameter CreateParameter(Database database)
         {
             return new SqlParameter();
         }
 
-        public static IDbDataParameter CreateParameter(Database database, string name, object value)
+        public static SqlParameter CreateParameter(Database database, string name, object value)
         {
             if (value is char)
             {

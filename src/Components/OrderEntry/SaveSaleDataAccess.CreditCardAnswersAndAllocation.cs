@@ -147,28 +147,28 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 
                 }
 
-                SqlParameter p_expirationDateENC = (SqlParameter)DataAccess.CreateParameter(Database.SQL);
+                SqlParameter p_expirationDateENC = DataAccess.CreateParameter(Database.SQL);
                 p_expirationDateENC.Direction = ParameterDirection.Input;
                 p_expirationDateENC.ParameterName = "@expirationDateENC";
                 p_expirationDateENC.SqlDbType = SqlDbType.VarBinary;
                 p_expirationDateENC.Size = 32;
                 p_expirationDateENC.Value = payment.IsEXPERATION_DATE_ENCNull() ? null : payment.EXPERATION_DATE_ENC;
 
-                SqlParameter p_creditCardNBRENC = (SqlParameter)DataAccess.CreateParameter(Database.SQL);
+                SqlParameter p_creditCardNBRENC = DataAccess.CreateParameter(Database.SQL);
                 p_creditCardNBRENC.Direction = ParameterDirection.Input;
                 p_creditCardNBRENC.ParameterName = "@creditCardNBRENC";
                 p_creditCardNBRENC.SqlDbType = SqlDbType.VarBinary;
                 p_creditCardNBRENC.Size = 64;
                 p_creditCardNBRENC.Value = payment.IsCARD_NBR_ENCNull() ? null : payment.CARD_NBR_ENC;
 
-                SqlParameter p_track1ENC = (SqlParameter)DataAccess.CreateParameter(Database.SQL);
+                SqlParameter p_track1ENC = DataAccess.CreateParameter(Database.SQL);
                 p_track1ENC.Direction = ParameterDirection.Input;
                 p_track1ENC.ParameterName = "@track1ENC";
                 p_track1ENC.SqlDbType = SqlDbType.VarBinary;
                 p_track1ENC.Size = payment.IsTRACK_1_ENCNull() ? 0 : payment.TRACK_1_ENC.Length;
                 p_track1ENC.Value = payment.IsTRACK_1_ENCNull() ? null : payment.TRACK_1_ENC;
 
-                SqlParameter p_track2ENC = (SqlParameter)DataAccess.CreateParameter(Database.SQL);
+                SqlParameter p_track2ENC = DataAccess.CreateParameter(Database.SQL);
                 p_track2ENC.Direction = ParameterDirection.Input;
                 p_track2ENC.ParameterName = "@track2ENC";
                 p_track2ENC.SqlDbType = SqlDbType.VarBinary;
