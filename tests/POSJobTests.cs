@@ -76,6 +76,7 @@ namespace CALBETEC.Mercury.Tests
             Assert.Contains(order.SaleID, _pos.GetPOSManualEntry(Store.StoreID, DateTime.Today).GetPOSSaleDetail.Cast<POSManualEntryDataSet.GetPOSSaleDetailRow>().Select(s => s.SALE_ID));
             Assert.Equal(session, _pos.GetPOSSessionHistory(session, null, null).GetPOSSessionHistory[0].ID);
             Assert.Contains(session, _pos.GetPOSSessionHistory(0, DateTime.Today, DateTime.Today.AddDays(1)).GetPOSSessionHistory.Cast<POSSessionHistoryDataSet.GetPOSSessionHistoryRow>().Select(s => s.ID));
+            Assert.Throws<MercuryException>(() => _pos.GetPOSSessionHistory(0, null, null));
             Assert.Equal(2, _pos.GetPOSSessionDetail(session).GetPOSTransactions.Count);
             Assert.Equal(order.SaleID, _pos.GetPOSReceipt(sold.ID, 0, 0).POSReceiptData[0].SALE_ID);
             Assert.Equal(Store.ClerkID, _pos.GetEndOfDayEmployeeInfo(0, session).GetEndOfDayEmployeeInfo[0].EMP_ID);

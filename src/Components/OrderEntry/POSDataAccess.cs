@@ -246,7 +246,7 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 					throw new Exception("Invalid POS Session ID. (Session ID is less than zero)");
 				}
 
-				if (sessionID == 0 && (dateFrom == System.DateTime.MinValue || dateTo == System.DateTime.MinValue))
+				if (sessionID == 0 && (dateFrom.GetValueOrDefault() == System.DateTime.MinValue || dateTo.GetValueOrDefault() == System.DateTime.MinValue))
 				{
 					throw new Exception("Invalid Parameters. (Session ID is zero and Dates are Minimum values)");
 				}
