@@ -341,6 +341,7 @@ namespace CALBETEC.Mercury.Components.OrderEntry
         public bool SaveDebitCard(int saleID, string approvalCode)
         {
             bool success = false ;
+            bool allUpdated = true;
 
             try
             {
@@ -376,6 +377,8 @@ namespace CALBETEC.Mercury.Components.OrderEntry
                                 DataAccess.CreateParameter(base.Database, 
                                     "@approvalCode",approvalCode) });
 
+                        if (!success)
+                            allUpdated = false;
                         
                         Log.Write(LogLevel.VERBOSE, "End Stored Procedure: GetSaveDebitCardResp");
 
@@ -402,7 +405,7 @@ namespace CALBETEC.Mercury.Components.OrderEntry
 					MercuryErrorCode.MERCURY_RUNTIME_ERROR, e);
 			}
             
-            return success;
+            return success && allUpdated;
         }
 
 		
