@@ -339,7 +339,7 @@ namespace CALBETEC.Mercury.Components.OrderEntry
                 else
                 {
                     Log.Write(LogLevel.INFO, string.Format("Unable to cancel Sale {0}, Sale Change Status Code {1} does not allow cancel.",
-                        saleID.ToString(), _saleChangeStatusCode.ToString()));
+                        saleID.ToString(), scalar.ToString()));
                     IsCanceled = false;
                 }
             }
